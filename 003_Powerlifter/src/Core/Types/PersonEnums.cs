@@ -1,0 +1,8 @@
+namespace Powerlifter
+{
+	public enum Sex : int
+	{
+		Male = 1,
+		Female
+	}
+}

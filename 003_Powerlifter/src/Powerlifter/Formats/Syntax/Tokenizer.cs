@@ -1,0 +1,6 @@
+using System.Text.RegularExpressions;
+
+namespace Powerlifter.Formats.Syntax
+{
+	public delegate int TokenSeekLengthDelegate(Pattern pattern, Match match);
+}

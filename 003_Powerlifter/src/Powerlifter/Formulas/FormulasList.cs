@@ -1,0 +1,7 @@
+using System;
+using Powerlifter.Rules;
+using FormulaKey = System.String;
+
+namespace Powerlifter.Formulas
+{
+}

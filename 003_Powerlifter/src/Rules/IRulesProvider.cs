@@ -1,0 +1,10 @@
+using System;
+
+namespace Powerlifter.Rules
+{
+	public interface IRules
+	{
+		IRulesDefinition Latest { get; }
+		IRulesDefinition GetDefinition(DateTime? today);
+	}
+}
