@@ -18,7 +18,7 @@ namespace Powerlifter.Referees.Network
             var sb = new StringBuilder();
             switch (msg.Type)
             {
-                case PropagatorMessageType.TIMER_INIT:
+                case PropagatorMessageType.Initialize:
                     td = (msg.Data as InitData)?.Timer;
                     if (td != null)
                     {
@@ -34,21 +34,21 @@ namespace Powerlifter.Referees.Network
                     else
                         sb.Append("TIMER INIT\r\n");
                     break;
-                case PropagatorMessageType.TIMER_START:
-                case PropagatorMessageType.TIMER_LAP:
-                case PropagatorMessageType.TIMER_STOP:
-                case PropagatorMessageType.TIMER_RESET:
+                case PropagatorMessageType.TimerStarted:
+                case PropagatorMessageType.TimerLap:
+                case PropagatorMessageType.TimerStopped:
+                case PropagatorMessageType.TimerReseted:
                     td = msg.Data as TimerData;
                     if (td != null)
                     {
                         sb.Append("TIMER ");
-                        if (msg.Type == PropagatorMessageType.TIMER_START)
+                        if (msg.Type == PropagatorMessageType.TimerStarted)
                             sb.Append("START");
-                        else if (msg.Type == PropagatorMessageType.TIMER_LAP)
+                        else if (msg.Type == PropagatorMessageType.TimerLap)
                             sb.Append("LAP");
-                        else if (msg.Type == PropagatorMessageType.TIMER_STOP)
+                        else if (msg.Type == PropagatorMessageType.TimerStopped)
                             sb.Append("STOP");
-                        else if (msg.Type == PropagatorMessageType.TIMER_RESET)
+                        else if (msg.Type == PropagatorMessageType.TimerReseted)
                             sb.Append("RESET");
                         sb.Append(',').Append(td.Start?.Ticks.ToString() ?? String.Empty);
                         sb.Append(',').Append(td.Period?.Ticks.ToString() ?? String.Empty);
@@ -59,7 +59,7 @@ namespace Powerlifter.Referees.Network
                         sb.Append("\r\n");
                     }
                     break;
-                case PropagatorMessageType.TIMER_SYNCH:
+                case PropagatorMessageType.TimeSynch:
                     TimeSynchData ts = msg.Data as TimeSynchData;
                     if (ts != null)
                     {
@@ -77,10 +77,6 @@ namespace Powerlifter.Referees.Network
                         sb.Append("\r\n");
                     }
                     break;
-                case PropagatorMessageType.INIT:
-                case PropagatorMessageType.CONFIG:
-                case PropagatorMessageType.TERMINATE:
-                case PropagatorMessageType.TIMER_PAUSE:
                 default:
                     // These message types don't go to timers
                     break;
@@ -106,7 +102,7 @@ namespace Powerlifter.Referees.Network
             switch (items[0].ToUpper())
             {
                 case "INIT" when items.Length == 1:
-                    type = PropagatorMessageType.TIMER_INIT;
+                    type = PropagatorMessageType.Initialize;
                     break;
                 case "START" when items.Length >= 6:
                 case "LAP" when items.Length >= 6:
@@ -114,15 +110,15 @@ namespace Powerlifter.Referees.Network
                 case "RESET" when items.Length >= 6:
                 case "INIT" when items.Length >= 6:
                     if (items[0].ToUpper() == "START")
-                        type = PropagatorMessageType.TIMER_START;
+                        type = PropagatorMessageType.TimerStarted;
                     else if (items[0].ToUpper() == "LAP")
-                        type = PropagatorMessageType.TIMER_LAP;
+                        type = PropagatorMessageType.TimerLap;
                     else if (items[0].ToUpper() == "STOP")
-                        type = PropagatorMessageType.TIMER_STOP;
+                        type = PropagatorMessageType.TimerStopped;
                     else if (items[0].ToUpper() == "RESET")
-                        type = PropagatorMessageType.TIMER_RESET;
+                        type = PropagatorMessageType.TimerReseted;
                     else if (items[0].ToUpper() == "INIT")
-                        type = PropagatorMessageType.TIMER_INIT;
+                        type = PropagatorMessageType.Initialize;
                     long? start = Numbers.ParseNullableLong(items[1]);
                     long? period = Numbers.ParseNullableLong(items[2]);
                     long? rest = Numbers.ParseNullableLong(items[4]);
@@ -131,9 +127,9 @@ namespace Powerlifter.Referees.Network
                         period != null ? TimeSpan.FromTicks(period.Value) : default(TimeSpan?),
                         TimeSpan.FromTicks(Numbers.ParseLong(items[3], 0)),
                         rest != null ? TimeSpan.FromTicks(rest.Value) : default(TimeSpan?),
-                        items.Length > 6 ? Utils.ChangeType<TimerMode>(items[6]) : TimerMode.Free,
+                        items.Length > 6 ? Utils.ChangeType<TimerMode>(items[6]) : TimerMode.Countdown,
                         Utils.ChangeType<TimerStatus>(items[5]));
-                    if (type == PropagatorMessageType.TIMER_INIT)
+                    if (type == PropagatorMessageType.Initialize)
                         d = new InitData { Timer = td };
                     else d = td;
                     break;
@@ -142,7 +138,7 @@ namespace Powerlifter.Referees.Network
                     long? t2 = items.Length > 2 ? Numbers.ParseNullableLong(items[2]) : null;
                     long? t3 = items.Length > 3 ? Numbers.ParseNullableLong(items[3]) : null;
                     d = new TimeSynchData { T1 = t1 != null ? new DateTime(t1.Value) : default(DateTime?), T2 = t2 != null ? new DateTime(t2.Value) : default(DateTime?), T3 = t3 != null ? new DateTime(t3.Value) : default(DateTime?) };
-                    type = PropagatorMessageType.TIMER_SYNCH;
+                    type = PropagatorMessageType.TimeSynch;
                     break;
             }
 

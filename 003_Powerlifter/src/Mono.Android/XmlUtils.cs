@@ -383,7 +383,7 @@ namespace Powerlifter
         /// Returns value of the specified node.
         /// </summary>
         /// <param name="node">Node whose value should be returned.</param>
-        public static string GetNodeValue(XmlNode node)
+        public static string GetNodeValue(this XmlNode node)
         {
             if (node == null)
             {
@@ -411,7 +411,7 @@ namespace Powerlifter
         /// <param name="ANode">Base node for the relation.</param>
         /// <param name="APath">Path to node which value should be returned.</param>
         /// <param name="mgr">XML Namspace manager which maps used prefixes</param>
-        public static string GetNodeValue(XmlNode ANode, string APath, XmlNamespaceManager mgr)
+        public static string GetNodeValue(this XmlNode ANode, string APath, XmlNamespaceManager mgr)
         {
             if (mgr == null && ANode.NodeType == XmlNodeType.Element && APath.StartsWith("@"))
             {
@@ -433,7 +433,7 @@ namespace Powerlifter
         /// </summary>
         /// <param name="ANode">Base node for the relation.</param>
         /// <param name="APath">Path to node which value should be returned.</param>
-        public static string GetNodeValue(XmlNode ANode, string APath)
+        public static string GetNodeValue(this XmlNode ANode, string APath)
         {
             return GetNodeValue(ANode, APath, (XmlNamespaceManager)null);
         }
@@ -443,7 +443,7 @@ namespace Powerlifter
         /// </summary>
         /// <typeparam name="T">Specifies value type which should be returned.</typeparam>
         /// <param name="node">Node whose value should be returned.</param>
-        public static T GetNodeValue<T>(XmlNode node)
+        public static T GetNodeValue<T>(this XmlNode node)
         {
             return GetValueFromXml<T>(GetNodeValue(node), default(T));
         }
@@ -454,7 +454,7 @@ namespace Powerlifter
         /// <typeparam name="T">Specifies value type which should be returned.</typeparam>
         /// <param name="node">Node whose value should be returned.</param>
         /// <param name="defaultValue">Value which will be returned if selected value is empty.</param>
-        public static T GetNodeValue<T>(XmlNode node, T defaultValue)
+        public static T GetNodeValue<T>(this XmlNode node, T defaultValue)
         {
             return GetValueFromXml<T>(GetNodeValue(node), defaultValue);
         }
@@ -465,7 +465,7 @@ namespace Powerlifter
         /// <typeparam name="T">Specifies value type which should be returned.</typeparam>
         /// <param name="ANode">Base node for the relation.</param>
         /// <param name="APath">Path to node which value should be returned.</param>
-        public static T GetNodeValue<T>(XmlNode ANode, string APath)
+        public static T GetNodeValue<T>(this XmlNode ANode, string APath)
         {
             return GetNodeValue<T>(ANode, APath, default(T), (XmlNamespaceManager)null);
         }
@@ -478,7 +478,7 @@ namespace Powerlifter
         /// <param name="APath">Path to node which value should be returned.</param>
         /// <param name="defaultValue">Value which will be returned if selected value is empty.</param>
         /// <param name="mgr">XML Namespace manager which maps used prefixes</param>
-        public static T GetNodeValue<T>(XmlNode ANode, string APath, T defaultValue, XmlNamespaceManager mgr)
+        public static T GetNodeValue<T>(this XmlNode ANode, string APath, T defaultValue, XmlNamespaceManager mgr = null)
         {
             return GetValueFromXml<T>(GetNodeValue(ANode, APath, mgr), defaultValue);
         }
@@ -581,7 +581,7 @@ namespace Powerlifter
         /// <param name="AParentNode">Base node path to node is defined.</param>
         /// <param name="APath">Path to node including this node name.</param>
         /// <param name="AValue">Value of selected node.</param>
-        public static void SetNodeValue(XmlNode AParentNode, string APath, string AValue, 
+        public static void SetNodeValue(this XmlNode AParentNode, string APath, string AValue, 
                 XmlNamespaceManager mgr)
         {
             XmlNode node = null;
@@ -681,7 +681,7 @@ namespace Powerlifter
         /// <param name="AParentNode">Base node path to node is defined.</param>
         /// <param name="APath">Path to node including this node name.</param>
         /// <param name="AValue">Value of selected node.</param>
-        public static void SetNodeValue(XmlNode AParentNode, string APath, string AValue)
+        public static void SetNodeValue(this XmlNode AParentNode, string APath, string AValue)
         {
             SetNodeValue(AParentNode, APath, AValue, (XmlNamespaceManager)null);
         }
@@ -693,7 +693,7 @@ namespace Powerlifter
         /// <param name="parentNode">Base node path is defined from.</param>
         /// <param name="path">Path to node including this node name.</param>
         /// <param name="value">Value of selected node.</param>
-        public static void SetNodeValue<T>(XmlNode parentNode, string path, T value, XmlNamespaceManager mgr)
+        public static void SetNodeValue<T>(this XmlNode parentNode, string path, T value, XmlNamespaceManager mgr)
         {
             SetNodeValue(parentNode, path, GetValueForXml(value), mgr);
         }
@@ -705,7 +705,7 @@ namespace Powerlifter
         /// <param name="parentNode">Base node path is defined from.</param>
         /// <param name="path">Path to node including this node name.</param>
         /// <param name="value">Value of selected node.</param>
-        public static void SetNodeValue<T>(XmlNode parentNode, string path, T value)
+        public static void SetNodeValue<T>(this XmlNode parentNode, string path, T value)
         {
             SetNodeValue(parentNode, path, GetValueForXml(value), (XmlNamespaceManager)null);
         }

@@ -5,7 +5,6 @@ using System.Text;
 using System.Drawing;
 using System.Xml;
 
-using Powerlifter.Utilities;
 
 namespace Powerlifter.Rules
 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using System.ComponentModel;
 
-using Powerlifter.Utilities;
 using Powerlifter.Types;
-using Powerlifter.Input;
 using Powerlifter.Binding;
 
 namespace Powerlifter.Rules

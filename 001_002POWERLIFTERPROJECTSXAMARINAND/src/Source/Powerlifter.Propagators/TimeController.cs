@@ -554,7 +554,7 @@ namespace Powerlifter.Results.Propagators
                 return;
             }
 
-            if (msg.Type == PropagatorMessageType.InitData)
+            if (msg.Type == PropagatorMessageType.Initialize)
             {
                 InitData data = (InitData)msg.Data;
                 if (data.Timer != null)

@@ -2,7 +2,10 @@ namespace Powerlifter
 {
 	public enum Sex : int
 	{
+		Undefined = 0,
 		Male = 1,
-		Female
+		Female,
+		SubJuniors,
+		Children
 	}
 }

@@ -60,5 +60,11 @@ namespace Powerlifter.Formulas
 				res = GetCoefficient_25(bodyWeight, sex);
 			return Round(res, decimals, rounding);
 		}
+
+		// The 0.1 kg table (in force since 2016) is not held by this library.
+		private decimal GetCoefficient_10(decimal bodyWeight, Sex sex)
+		{
+			throw new NotSupportedException("Reshel coefficients by 0.1 kg are not available.");
+		}
 	}
 }

@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
-using Escape.Common.Text;
 
 namespace Powerlifter
 {
@@ -217,7 +216,7 @@ namespace Powerlifter
 			return (T)o;
 		}
 
-		public static object ChangeType(object source, Type type, object defaultValue)
+		public static object ChangeType(this object source, Type type, object defaultValue)
 		{
 			if (type == null)
 				throw new ArgumentNullException("type");
@@ -481,7 +480,7 @@ namespace Powerlifter
 			return Convert.ChangeType(source, type, System.Globalization.CultureInfo.CurrentCulture);
 		}
 
-		public static object ChangeType(object source, Type type)
+		public static object ChangeType(this object source, Type type)
 		{
 			if (type == null)
 				throw new ArgumentNullException("type");
@@ -489,12 +488,12 @@ namespace Powerlifter
 			return ChangeType(source, type, null);
 		}
 
-		public static T ChangeType<T>(object source, T defaultValue)
+		public static T ChangeType<T>(this object source, T defaultValue)
 		{
 			return (T)ChangeType(source, typeof(T), defaultValue);
 		}
 
-		public static T ChangeType<T>(object source)
+		public static T ChangeType<T>(this object source)
 		{
 			return ChangeType<T>(source, default);
 		}
@@ -898,7 +897,7 @@ namespace Powerlifter
 			}
 		}
 
-		public static string[] GetPropertiesNames(object obj)
+		public static string[] GetPropertiesNames(this object obj)
 		{
 			return GetPropertiesNames(obj, null);
 		}
@@ -1202,7 +1201,7 @@ namespace Powerlifter
 				Strings.PadLeft(color.B.ToString("x"), '0', 2);
 		}
 
-		public static T GetValue<T>(IDictionary dict, object key, T defaultValue)
+		public static T GetValue<T>(this IDictionary dict, object key, T defaultValue)
 		{
 			if (dict != null && dict.Contains(key))
 				return ChangeType(dict[key], defaultValue);
@@ -1210,12 +1209,12 @@ namespace Powerlifter
 			return defaultValue;
 		}
 
-		public static T GetValue<T>(IDictionary dict, object key)
+		public static T GetValue<T>(this IDictionary dict, object key)
 		{
 			return GetValue<T>(dict, key, default);
 		}
 
-		public static void SetValue<TKey, TValue>(IDictionary<TKey, TValue> dict, TKey key, TValue value)
+		public static void SetValue<TKey, TValue>(this IDictionary<TKey, TValue> dict, TKey key, TValue value)
 		{
 			if (dict.ContainsKey(key))
 				dict[key] = value;

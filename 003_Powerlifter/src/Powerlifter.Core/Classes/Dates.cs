@@ -35,7 +35,7 @@ namespace Powerlifter
         /// </summary>
         /// <param name="value">The text to parse.</param>
         /// <returns>Returns the parsed value or null.</returns>
-        public static DateTime? Parse(String value)
+        public static DateTime? Parse(this String value)
         {
             return Parse(value, null, null);
         }
@@ -57,7 +57,7 @@ namespace Powerlifter
         /// <param name="value">The text to parse.</param>
         /// <param name="format">The exact format to use for date parsing.</param>
         /// <returns>Returns the parsed value or null.</returns>
-        public static DateTime? Parse(String value, String format)
+        public static DateTime? Parse(this String value, String format)
         {
             return Parse(value, format, null);
         }

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using Powerlifter.Binding;
 using Powerlifter.Formats.Syntax;
+using Binder = Powerlifter.Binding.Binder;
 
 namespace Powerlifter.Formats.Filters
 {

@@ -1,5 +1,4 @@
 using System;
-using Powerlifter.Rules.ST;
 using Powerlifter.Types;
 
 namespace Powerlifter.Rules.Performance

@@ -12,7 +12,9 @@ namespace Powerlifter.Binding
 		RootOnly = 5,
 		SelfAndMembers = 6,
 		SelfAndRoot = 7,
-		Full = 8
+		Full = 8,
+		Internal = 9,
+		ReadOnly = 10
 	}
 
 	[Flags]

@@ -105,7 +105,7 @@ namespace Powerlifter
 			}
 		}
 
-		public static MeasureUnit? ParseUnit(string unit)
+		public static MeasureUnit? ParseUnit(this string unit)
 		{
 			if (unit.IsEmpty())
 			{

@@ -17,7 +17,7 @@ namespace Powerlifter
     {
         #region Properties
 
-        public static readonly GenericResultEventHandler<bool, string> IsEmpty = string.IsNullOrWhiteSpace;
+        public static bool IsEmpty(this string value) => string.IsNullOrWhiteSpace(value);
 
         #endregion
 
@@ -593,7 +593,7 @@ namespace Powerlifter
         /// </summary>
         /// <param name="text"></param>
         /// <returns></returns>
-        public static string WhitespacesToSpaces(string text, bool normalize)
+        public static string WhitespacesToSpaces(this string text, bool normalize)
         {
             if (text == null || text.Length == 0)
                 return text;
@@ -632,7 +632,7 @@ namespace Powerlifter
         /// </summary>
         /// <param name="text"></param>
         /// <returns></returns>
-        public static string WhitespacesToSpaces(string text)
+        public static string WhitespacesToSpaces(this string text)
         {
             return WhitespacesToSpaces(text, false);
         }
@@ -765,7 +765,7 @@ namespace Powerlifter
         /// <param name="digits"></param>
         /// <param name="letters"></param>
         /// <returns></returns>
-        public static string Extract(string text, bool digits, bool letters)
+        public static string Extract(this string text, bool digits, bool letters)
         {
             if (IsEmpty(text))
                 return string.Empty;
@@ -790,7 +790,7 @@ namespace Powerlifter
         /// </summary>
         /// <param name="text"></param>
         /// <returns></returns>
-        public static string ExtractDigits(string text)
+        public static string ExtractDigits(this string text)
         {
             if (IsEmpty(text))
                 return string.Empty;
@@ -936,7 +936,7 @@ namespace Powerlifter
         /// <param name="startIndex"></param>
         /// <param name="endIndex"></param>
         /// <returns></returns>
-        public static int IndexOfWhitespace(string text, int startIndex, int endIndex)
+        public static int IndexOfWhitespace(this string text, int startIndex, int endIndex)
         {
             if (text == null || text.Length == 0)
                 return -1;
@@ -958,7 +958,7 @@ namespace Powerlifter
         /// <param name="text"></param>
         /// <param name="AStartIndex"></param>
         /// <returns></returns>
-        public static int IndexOfWhitespace(string text, int AStartIndex)
+        public static int IndexOfWhitespace(this string text, int AStartIndex)
         {
             if (text == null || text.Length == 0)
                 return -1;
@@ -972,7 +972,7 @@ namespace Powerlifter
         /// </summary>
         /// <param name="text"></param>
         /// <returns></returns>
-        public static int IndexOfWhitespace(string text)
+        public static int IndexOfWhitespace(this string text)
         {
             if (text == null || text.Length == 0)
                 return -1;
@@ -1176,7 +1176,7 @@ namespace Powerlifter
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        public static string ValueOrNull(string value)
+        public static string ValueOrNull(this string value)
         {
             if (!IsEmpty(value))
                 return value;

@@ -105,10 +105,10 @@ namespace Powerlifter.Rules
 						autodetectDecimals = false;
 						this.m_CoefficientDecimals = Numbers.ParseNullableInt(xe.GetAttribute("coefficient"));
 						RoundingMode? cm = Utils.ParseNullableEnum<RoundingMode?>(xe.GetAttribute("coefficientMode"));
-						this.m_CoefficientRounding = ((cm.HasValue) ? cm.Value : ((this.m_CoefficientDecimals.HasValue) ? RoundingMode.Round : RoundingMode.None));
+						this.m_CoefficientRounding = ((cm.HasValue) ? cm.Value : ((this.m_CoefficientDecimals.HasValue) ? RoundingMode.Math : RoundingMode.None));
 						this.m_PointsDecimals = Numbers.ParseNullableInt(xe.GetAttribute("points"));
 						RoundingMode? pm = Utils.ParseNullableEnum<RoundingMode?>(xe.GetAttribute("pointsMode"));
-						this.m_PointsRounding = ((pm.HasValue) ? pm.Value : ((this.m_PointsDecimals.HasValue) ? RoundingMode.Round : RoundingMode.None));
+						this.m_PointsRounding = ((pm.HasValue) ? pm.Value : ((this.m_PointsDecimals.HasValue) ? RoundingMode.Math : RoundingMode.None));
 					}
 				}
 				else

@@ -224,7 +224,7 @@ namespace Powerlifter.Licensing
 
 		public override string ToString()
 		{
-			if (m_Type == LicenseType.NotRegistered)
+			if (m_Type == LicenseType.Limited)
 				return Powerlifter.Properties.Messages.LicenseNotRegistered;
 			return m_Customer.ToString();
 		}

@@ -644,7 +644,7 @@ namespace Powerlifter.Rules
 
 		public string GetCategory(Division division, DivisionUsage usage, decimal? weightClass, MeasureUnit? unit, Sex? sex, CompetitionFlags? flags)
 		{
-			string divisionName = m_Divisions.GetDivisionName(division, usage, shorten: false, naturalOrder: false, sex);
+			string divisionName = m_Divisions.GetDivisionName(division, usage, shortcut: false, useYears: false, sex);
 			string unitShortcut = MeasureHelper.FormatUnit(unit ?? m_WeightUnit);
 			string weightClassString = GetWeightClassString(weightClass, unitShortcut);
 			string flagsString = GetFlagsString(flags);

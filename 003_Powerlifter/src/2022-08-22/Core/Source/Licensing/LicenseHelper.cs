@@ -1,5 +1,4 @@
 using Powerlifter.Collections;
-using Powerlifter.Diagnostics;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -130,7 +130,7 @@ namespace Powerlifter
 		public static string FindReplacement(string text)
 		{
 			if (Strings.IsEmpty(text))
-				return Strings.Empty;
+				return String.Empty;
 
 			string normalText = Strings.RemoveDiacritics(text.Trim()).Trim();
 			foreach (KeyValuePair<string, string> item in m_Replacements)

@@ -1,4 +1,3 @@
-using Powerlifter.API;
 using Powerlifter.Types;
 
 namespace Powerlifter.Rules.Performance

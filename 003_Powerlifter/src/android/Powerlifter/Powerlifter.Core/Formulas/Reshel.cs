@@ -1,6 +1,6 @@
 namespace Powerlifter.Formulas
 {
-    public class Reshel : FormulaImpl
+    public partial class Reshel : FormulaImpl
     {
         private decimal GetCoefficient_25(decimal bodyWeight, Sex sex)
         {

@@ -477,7 +477,7 @@ namespace Powerlifter.Referees.Network {
 
             data.T1 = DateTime.Now;
 
-            ((IPropagator)this).SendMessage(new PropagatorMessage(PropagatorTarget.Clock, PropagatorMessageType.TimeSynch, data));
+            ((IPropagator)this).SendMessage(new PropagatorMessage(PropagatorTarget.Timer, PropagatorMessageType.TimeSynch, data));
         }
 
         void IPropagator.SendMessage(PropagatorMessage msg) {

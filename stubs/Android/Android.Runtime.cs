@@ -1,0 +1,11 @@
+// Stand-in for Xamarin.Android's Android.Runtime namespace (Mono.Android): only the members the project calls.
+namespace Android.Runtime
+{
+	public static class ResourceIdManager
+	{
+		/// <summary>On a phone this lets the app's resource ids override the libraries'; here the ids are fixed.</summary>
+		public static void UpdateIdValues()
+		{
+		}
+	}
+}
