@@ -47,4 +47,31 @@ namespace Android.OS
 
 		public void Vibrate(VibrationEffect effect) => Vibrate(effect.Milliseconds);
 	}
+
+	/// <summary>Saved instance state; the app keeps nothing in it.</summary>
+	public class Bundle : Java.Lang.Object
+	{
+	}
+
+	public interface IBinder
+	{
+	}
+
+	/// <summary>A window's token.</summary>
+	public class Binder : Java.Lang.Object, IBinder
+	{
+	}
+
+	public static class BatteryManager
+	{
+		public const string ExtraLevel = "level";
+		public const string ExtraScale = "scale";
+	}
+
+	/// <summary>The screen is on and taking input while the device is not locked (DeviceSettings.Locked).</summary>
+	public class PowerManager : Java.Lang.Object
+	{
+		public bool IsInteractive => !DeviceSettings.Locked;
+		public bool IsScreenOn => !DeviceSettings.Locked;
+	}
 }

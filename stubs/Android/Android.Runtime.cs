@@ -8,4 +8,10 @@ namespace Android.Runtime
 		{
 		}
 	}
+
+	/// <summary>Marks a parameter the binding generator turned into an enum.</summary>
+	[System.AttributeUsage(System.AttributeTargets.Parameter | System.AttributeTargets.ReturnValue)]
+	public sealed class GeneratedEnumAttribute : System.Attribute
+	{
+	}
 }

@@ -7,8 +7,8 @@ namespace Android.Util
 	{
 		public float Density = 1f;
 		public float ScaledDensity = 1f;
-		public int WidthPixels => DeviceSettings.ScreenWidth;
-		public int HeightPixels => DeviceSettings.ScreenHeight;
+		public int WidthPixels => DeviceRuntime.DisplayWidth;
+		public int HeightPixels => DeviceRuntime.DisplayHeight;
 	}
 
 	public static class TypedValue

@@ -16,6 +16,7 @@ namespace Android
 		public static bool Locked = false;
 		public static int ScreenWidth = 1080;
 		public static int ScreenHeight = 1920;
+		public static string AndroidId = "0123456789abcdef";
 		public static string DataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "powersignal-device");
 	}
 }

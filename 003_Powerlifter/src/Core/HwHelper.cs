@@ -5,7 +5,7 @@ namespace Powerlifter
 {
     public static class HwHelper
     {
-        public static bool Vibrate(ContextWrapper ctx, long miliseconds)
+        public static bool Vibrate(this ContextWrapper ctx, long miliseconds)
         {
             var v = (Vibrator) ctx.GetSystemService(Context.VibratorService);
             if (v == null || Build.VERSION.SdkInt >= BuildVersionCodes.Honeycomb && !v.HasVibrator)

@@ -177,48 +177,48 @@ namespace PowerSIGNAL {
 			base.OnCreate(savedInstanceState);
 
 			ActionBar.SetDisplayHomeAsUpEnabled(true);
-			SetContentView(Resource.Layout.activity_buy);
+			SetContentView(Resource.Layout.Buy);
 
-			this.lblStatus = FindViewById<TextView>(Resource.Id.label_status);
-			this.lblStatus.SetText(Resource.String.buy_unavailable);
+			this.lblStatus = FindViewById<TextView>(Resource.Id.lblStatus);
+			this.lblStatus.SetText(Resource.String.status_gp_not_available);
 
-			this.pnlContentFull = FindViewById(Resource.Id.label_fullcontent);
-			this.pnlLicenseFullBuy = FindViewById(Resource.Id.license_full_buy);
-			this.btnLicenseFullBuy = FindViewById<Button>(Resource.Id.btn_license_full);
+			this.pnlContentFull = FindViewById(Resource.Id.pnlContentFull);
+			this.pnlLicenseFullBuy = FindViewById(Resource.Id.pnlLicenseFullBuy);
+			this.btnLicenseFullBuy = FindViewById<Button>(Resource.Id.btnLicenseFullBuy);
 			this.btnLicenseFullBuy.Click += Buy_Click;
-			this.lblLicenseFullPrice = FindViewById<TextView>(Resource.Id.label_license_full_price);
-			this.lblLicenseFullOk = FindViewById<TextView>(Resource.Id.label_license_full_ok);
+			this.lblLicenseFullPrice = FindViewById<TextView>(Resource.Id.lblLicenseFullPrice);
+			this.lblLicenseFullOk = FindViewById<TextView>(Resource.Id.lblLicenseFullOk);
 
-			this.pnlContentYear = FindViewById(Resource.Id.label_yearcontent);
-			this.btnLicenseYearBuy = FindViewById<Button>(Resource.Id.btn_license_year);
+			this.pnlContentYear = FindViewById(Resource.Id.pnlContentYear);
+			this.btnLicenseYearBuy = FindViewById<Button>(Resource.Id.btnLicenseYearBuy);
 			this.btnLicenseYearBuy.Click += Buy_Click;
-			this.lblLicenseYearPrice = FindViewById<TextView>(Resource.Id.label_license_year_price);
-			this.lblLicenseYearOk = FindViewById<TextView>(Resource.Id.label_license_year_ok);
-			this.lblLicenseYearPreparing = FindViewById<TextView>(Resource.Id.label_license_year_preparing);
+			this.lblLicenseYearPrice = FindViewById<TextView>(Resource.Id.lblLicenseYearPrice);
+			this.lblLicenseYearOk = FindViewById<TextView>(Resource.Id.lblLicenseYearOk);
+			this.lblLicenseYearPreparing = FindViewById<TextView>(Resource.Id.lblLicenseYearPreparing);
 
-			this.pnlContentWeek = FindViewById(Resource.Id.label_weekcontent);
-			this.btnLicenseWeekBuy = FindViewById<Button>(Resource.Id.btn_license_week);
+			this.pnlContentWeek = FindViewById(Resource.Id.pnlContentWeek);
+			this.btnLicenseWeekBuy = FindViewById<Button>(Resource.Id.btnLicenseWeekBuy);
 			this.btnLicenseWeekBuy.Click += Buy_Click;
-			this.lblLicenseWeekPrice = FindViewById<TextView>(Resource.Id.label_license_week_price);
-			this.lblLicenseWeekOk = FindViewById<TextView>(Resource.Id.label_license_week_ok);
-			this.lblLicenseWeekPreparing = FindViewById<TextView>(Resource.Id.label_license_week_preparing);
+			this.lblLicenseWeekPrice = FindViewById<TextView>(Resource.Id.lblLicenseWeekPrice);
+			this.lblLicenseWeekOk = FindViewById<TextView>(Resource.Id.lblLicenseWeekOk);
+			this.lblLicenseWeekPreparing = FindViewById<TextView>(Resource.Id.lblLicenseWeekPreparing);
 
-			this.pnlLicenseDay = FindViewById(Resource.Id.license_1day);
-			this.pnlContentDay = FindViewById(Resource.Id.label_1daycontent);
-			this.btnLicenseDayRequest = FindViewById<Button>(Resource.Id.btn_license_1day_request);
+			this.pnlLicenseDay = FindViewById(Resource.Id.pnlLicenseDay);
+			this.pnlContentDay = FindViewById(Resource.Id.pnlContentDay);
+			this.btnLicenseDayRequest = FindViewById<Button>(Resource.Id.btnLicenseDayRequest);
 			this.btnLicenseDayRequest.Click += Buy_Click;
-			this.lblLicenseDayPrice = FindViewById<TextView>(Resource.Id.label_license_1day_price);
-			this.lblLicenseDayOk = FindViewById<TextView>(Resource.Id.label_license_1day_ok);
-			this.lblLicenseDayPreparing = FindViewById<TextView>(Resource.Id.label_license_1day_preparing);
+			this.lblLicenseDayPrice = FindViewById<TextView>(Resource.Id.lblLicenseDayPrice);
+			this.lblLicenseDayOk = FindViewById<TextView>(Resource.Id.lblLicenseDayOk);
+			this.lblLicenseDayPreparing = FindViewById<TextView>(Resource.Id.lblLicenseDayPreparing);
 
-			this.pnlLicenseTrial = FindViewById(Resource.Id.license_trial);
-			this.pnlContentTrial = FindViewById(Resource.Id.label_trialcontent);
-			this.btnLicenseTrialRequest = FindViewById<Button>(Resource.Id.btn_license_trial_request);
+			this.pnlLicenseTrial = FindViewById(Resource.Id.pnlLicenseTrial);
+			this.pnlContentTrial = FindViewById(Resource.Id.pnlContentTrial);
+			this.btnLicenseTrialRequest = FindViewById<Button>(Resource.Id.btnLicenseTrialRequest);
 			this.btnLicenseTrialRequest.Click += Buy_Click;
-			this.lblLicenseTrialPrice = FindViewById<TextView>(Resource.Id.label_license_trial_price);
-			this.lblLicenseTrialOk = FindViewById<TextView>(Resource.Id.label_license_trial_ok);
+			this.lblLicenseTrialPrice = FindViewById<TextView>(Resource.Id.lblLicenseTrialPrice);
+			this.lblLicenseTrialOk = FindViewById<TextView>(Resource.Id.lblLicenseTrialOk);
 
-			this.lblPrivacyPolicy = FindViewById<TextView>(Resource.Id.label_privacypolicy);
+			this.lblPrivacyPolicy = FindViewById<TextView>(Resource.Id.lblPrivacyPolicy);
 			this.lblPrivacyPolicy.MovementMethod = LinkMovementMethod.Instance;
 
 			UpdateControls();
@@ -268,7 +268,7 @@ namespace PowerSIGNAL {
 
 		void Billing_OnError(InAppBillingErrorType error, string message) {
 			this.lblStatus.Visibility = ViewStates.Visible;
-			if (error == InAppBillingErrorType.BillingNotSupported) this.lblStatus.SetText(Resource.String.buy_unavailable);
+			if (error == InAppBillingErrorType.BillingNotSupported) this.lblStatus.SetText(Resource.String.status_gp_not_available);
 			else lblStatus.Text = message;
 		}
 
@@ -315,38 +315,38 @@ namespace PowerSIGNAL {
 			if (ad_hoc || ad_trial) {
 				this.lblLicenseDayOk.Visibility = this.lblLicenseTrialOk.Visibility = validTo.HasValue ? ViewStates.Visible : ViewStates.Gone;
 				if (validTo.HasValue) {
-					this.lblLicenseDayOk.Text = string.Format(this.GetString(Resource.String.buy_1day_ok), validTo.Value.ToShortDateString());
-					this.lblLicenseTrialOk.Text = string.Format(this.GetString(Resource.String.buy_trial_ok), validTo.Value.ToShortDateString());
+					this.lblLicenseDayOk.Text = string.Format(this.GetString(Resource.String.license_day_info), validTo.Value.ToShortDateString());
+					this.lblLicenseTrialOk.Text = string.Format(this.GetString(Resource.String.license_trial_info), validTo.Value.ToShortDateString());
 				}
-				this.btnLicenseDayRequest.SetText(Resource.String.buy_1day_request_more);
-				this.btnLicenseTrialRequest.SetText(Resource.String.buy_1day_request_more);
+				this.btnLicenseDayRequest.SetText(Resource.String.btn_renew);
+				this.btnLicenseTrialRequest.SetText(Resource.String.btn_renew);
 			} else {
 				this.lblLicenseDayOk.Visibility = ViewStates.Gone;
-				this.btnLicenseDayRequest.SetText(Resource.String.buy_1day_request);
+				this.btnLicenseDayRequest.SetText(Resource.String.btn_request);
 				this.lblLicenseTrialOk.Visibility = ViewStates.Gone;
-				this.btnLicenseTrialRequest.SetText(Resource.String.buy_1day_request);
+				this.btnLicenseTrialRequest.SetText(Resource.String.btn_request);
 			}
 			var show_trial = false;
 			if (this.m_LicenseIsIssuing && m_BuyProductID.EndsWith("_trial")) {
-				this.lblLicenseTrialPrice.SetText(Resource.String.buy_license_preparing);
+				this.lblLicenseTrialPrice.SetText(Resource.String.license_preparing);
 				this.btnLicenseTrialRequest.Visibility = ViewStates.Gone;
 				show_trial = true;
 			}
 			else if (this.m_LicenseIsIssuing && m_BuyProductID.EndsWith("_adhoc")) {
-				this.lblLicenseDayPrice.SetText(Resource.String.buy_license_preparing);
+				this.lblLicenseDayPrice.SetText(Resource.String.license_preparing);
 				this.btnLicenseDayRequest.Visibility = ViewStates.Gone;
 			}
 			else if (ad_isloaded || (!ad_isloading && ad_hoc)) {
-				this.lblLicenseDayPrice.SetText(Resource.String.buy_active);
+				this.lblLicenseDayPrice.SetText(Resource.String.free_of_charge);
 				this.btnLicenseDayRequest.Visibility = ViewStates.Visible;
 			}
 			else if (ad_isloading) {
-				this.lblLicenseDayPrice.SetText(Resource.String.buy_license_loading);
+				this.lblLicenseDayPrice.SetText(Resource.String.license_loading);
 				this.btnLicenseDayRequest.Visibility = ViewStates.Gone;
 			} else {
-				this.lblLicenseDayPrice.SetText(Resource.String.buy_cost);
+				this.lblLicenseDayPrice.SetText(Resource.String.license_unavailable);
 				this.btnLicenseDayRequest.Visibility = ViewStates.Gone;
-				this.lblLicenseTrialPrice.SetText(Resource.String.buy_active);
+				this.lblLicenseTrialPrice.SetText(Resource.String.free_of_charge);
 				this.btnLicenseTrialRequest.Visibility = ViewStates.Visible;
 				show_trial = true;
 			}
@@ -355,27 +355,27 @@ namespace PowerSIGNAL {
 		}
 
 		private void ResetToUnavailable() {
-			this.pnlLicenseFullBuy = FindViewById(Resource.Id.license_full_buy);
-			this.btnLicenseFullBuy = FindViewById<Button>(Resource.Id.btn_license_full);
-			this.lblLicenseFullPrice = FindViewById<TextView>(Resource.Id.label_license_full_price);
-			this.lblLicenseFullOk = FindViewById<TextView>(Resource.Id.label_license_full_ok);
+			this.pnlLicenseFullBuy = FindViewById(Resource.Id.pnlLicenseFullBuy);
+			this.btnLicenseFullBuy = FindViewById<Button>(Resource.Id.btnLicenseFullBuy);
+			this.lblLicenseFullPrice = FindViewById<TextView>(Resource.Id.lblLicenseFullPrice);
+			this.lblLicenseFullOk = FindViewById<TextView>(Resource.Id.lblLicenseFullOk);
 			this.btnLicenseFullBuy.Visibility = ViewStates.Gone;
-			this.lblLicenseFullPrice.SetText(Resource.String.buy_cost);
+			this.lblLicenseFullPrice.SetText(Resource.String.license_unavailable);
 			this.lblLicenseFullOk.Visibility = ViewStates.Gone;
 
-			this.btnLicenseYearBuy = FindViewById<Button>(Resource.Id.btn_license_year);
-			this.lblLicenseYearPrice = FindViewById<TextView>(Resource.Id.label_license_year_price);
-			this.lblLicenseYearOk = FindViewById<TextView>(Resource.Id.label_license_year_ok);
+			this.btnLicenseYearBuy = FindViewById<Button>(Resource.Id.btnLicenseYearBuy);
+			this.lblLicenseYearPrice = FindViewById<TextView>(Resource.Id.lblLicenseYearPrice);
+			this.lblLicenseYearOk = FindViewById<TextView>(Resource.Id.lblLicenseYearOk);
 			this.btnLicenseYearBuy.Visibility = ViewStates.Gone;
-			this.lblLicenseYearPrice.SetText(Resource.String.buy_cost);
+			this.lblLicenseYearPrice.SetText(Resource.String.license_unavailable);
 			this.lblLicenseYearOk.Visibility = ViewStates.Gone;
 			this.lblLicenseYearPreparing.Visibility = ViewStates.Gone;
 
-			this.btnLicenseWeekBuy = FindViewById<Button>(Resource.Id.btn_license_week);
-			this.lblLicenseWeekPrice = FindViewById<TextView>(Resource.Id.label_license_week_price);
-			this.lblLicenseWeekOk = FindViewById<TextView>(Resource.Id.label_license_week_ok);
+			this.btnLicenseWeekBuy = FindViewById<Button>(Resource.Id.btnLicenseWeekBuy);
+			this.lblLicenseWeekPrice = FindViewById<TextView>(Resource.Id.lblLicenseWeekPrice);
+			this.lblLicenseWeekOk = FindViewById<TextView>(Resource.Id.lblLicenseWeekOk);
 			this.btnLicenseWeekBuy.Visibility = ViewStates.Gone;
-			this.lblLicenseWeekPrice.SetText(Resource.String.buy_cost);
+			this.lblLicenseWeekPrice.SetText(Resource.String.license_unavailable);
 			this.lblLicenseWeekOk.Visibility = ViewStates.Gone;
 			this.lblLicenseWeekPreparing.Visibility = ViewStates.Gone;
 
@@ -385,17 +385,17 @@ namespace PowerSIGNAL {
 		private void UpdateByProductsAndPurchases() {
 			this.UpdateAdHocOrTrial();
 			if (this.m_LicenseIsIssuing && this.m_BuyProductID.Contains("_week")) {
-				this.lblLicenseWeekPrice.SetText(Resource.String.buy_license_preparing);
+				this.lblLicenseWeekPrice.SetText(Resource.String.license_preparing);
 				this.btnLicenseWeekBuy.Visibility = ViewStates.Gone;
 				return;
 			}
 			if (this.m_LicenseIsIssuing && this.m_BuyProductID.Contains("_year")) {
-				this.lblLicenseYearPrice.SetText(Resource.String.buy_license_preparing);
+				this.lblLicenseYearPrice.SetText(Resource.String.license_preparing);
 				this.btnLicenseYearBuy.Visibility = ViewStates.Gone;
 				return;
 			}
 			if (this.m_LicenseIsIssuing && this.m_BuyProductID.EndsWith("_full")) {
-				this.lblLicenseFullPrice.SetText(Resource.String.buy_license_preparing);
+				this.lblLicenseFullPrice.SetText(Resource.String.license_preparing);
 				this.btnLicenseFullBuy.Visibility = ViewStates.Gone;
 				return;
 			}
@@ -437,38 +437,38 @@ namespace PowerSIGNAL {
 						case "license_year_consume":
 							this.btnLicenseYearBuy.Visibility = ViewStates.Visible;
 							this.btnLicenseYearBuy.Enabled = !has_full;
-							this.btnLicenseYearBuy.SetText(has_year || has_week ? Resource.String.buy_1day_request_more : Resource.String.buy_license_request);
+							this.btnLicenseYearBuy.SetText(has_year || has_week ? Resource.String.btn_renew : Resource.String.btn_buy);
 							this.lblLicenseYearPrice.Text = item.Price;
 							this.lblLicenseYearOk.Visibility = license_valid_to.HasValue ? ViewStates.Visible : ViewStates.Gone;
-							if (license_valid_to.HasValue) this.lblLicenseYearOk.Text = string.Format(this.GetString(Resource.String.buy_year_ok), license_valid_to.Value.ToShortDateString());
+							if (license_valid_to.HasValue) this.lblLicenseYearOk.Text = string.Format(this.GetString(Resource.String.license_year_info), license_valid_to.Value.ToShortDateString());
 							has_loaded_year = true;
 							break;
 						case "license_week":
 						case "license_week_consume":
 							this.btnLicenseWeekBuy.Visibility = ViewStates.Visible;
 							this.btnLicenseWeekBuy.Enabled = !has_full;
-							this.btnLicenseWeekBuy.SetText(has_year || has_week ? Resource.String.buy_1day_request_more : Resource.String.buy_license_request);
+							this.btnLicenseWeekBuy.SetText(has_year || has_week ? Resource.String.btn_renew : Resource.String.btn_buy);
 							this.lblLicenseWeekPrice.Text = item.Price;
 							this.lblLicenseWeekOk.Visibility = license_valid_to.HasValue ? ViewStates.Visible : ViewStates.Gone;
-							if (license_valid_to.HasValue) this.lblLicenseWeekOk.Text = string.Format(this.GetString(Resource.String.buy_week_ok), license_valid_to.Value.ToShortDateString());
+							if (license_valid_to.HasValue) this.lblLicenseWeekOk.Text = string.Format(this.GetString(Resource.String.license_week_info), license_valid_to.Value.ToShortDateString());
 							has_loaded_week = true;
 							break;
 					}
 				}
 			}
 			finally {
-				if (!has_loaded_full) lblLicenseFullPrice.SetText(Resource.String.buy_cost);
-				if (!has_loaded_year) lblLicenseYearPrice.SetText(Resource.String.buy_cost);
-				if (!has_loaded_week) lblLicenseWeekPrice.SetText(Resource.String.buy_cost);
+				if (!has_loaded_full) lblLicenseFullPrice.SetText(Resource.String.license_unavailable);
+				if (!has_loaded_year) lblLicenseYearPrice.SetText(Resource.String.license_unavailable);
+				if (!has_loaded_week) lblLicenseWeekPrice.SetText(Resource.String.license_unavailable);
 			}
 		}
 
 		private async void LoadProductsAndPurchases() {
 			this.lblStatus.Visibility = ViewStates.Gone;
 			try {
-				this.lblLicenseFullPrice.SetText(Resource.String.buy_license_loading);
-				this.lblLicenseYearPrice.SetText(Resource.String.buy_license_loading);
-				this.lblLicenseWeekPrice.SetText(Resource.String.buy_license_loading);
+				this.lblLicenseFullPrice.SetText(Resource.String.license_loading);
+				this.lblLicenseYearPrice.SetText(Resource.String.license_loading);
+				this.lblLicenseWeekPrice.SetText(Resource.String.license_loading);
 				if (this.m_AvailableProducts == null || this.m_AvailableProducts.Count != 3) {
 					this.m_AvailableProducts = await this.m_Billing.BillingHandler.QueryInventoryAsync(new List<string>(new string[]{ "license_full", "license_year_consume", "license_week_consume" }), "inapp");
 				}
@@ -514,7 +514,7 @@ namespace PowerSIGNAL {
 					var account_count = this.LoadAccounts();
 					if (account_count == 0 || resultCode == Result.Canceled) {
 						this.m_LicenseIsIssuing = false;
-						Toast.MakeText(this, Resource.String.error_account, ToastLength.Long).Show();
+						Toast.MakeText(this, Resource.String.buy_permission_accounts, ToastLength.Long).Show();
 						if (this.m_BuyProductID != null && (this.m_BuyProductID.EndsWith("_trial") || this.m_BuyProductID.EndsWith("_adhoc"))) this.UpdateAdHocOrTrial();
 						else this.UpdateByProductsAndPurchases();
 						return;
@@ -538,7 +538,7 @@ namespace PowerSIGNAL {
 				this.m_Licenses.SendLicenseRequest(purchase, purchaseData, this.m_Accounts);
 			}
 			catch (Exception exc) {
-				var builder = new AlertDialog.Builder(this).SetTitle(Resource.String.error_purchase).SetMessage(exc.Message).SetIcon(Android.Resource.Drawable.IcDialogInfo);
+				var builder = new AlertDialog.Builder(this).SetTitle(Resource.String.error_occured).SetMessage(exc.Message).SetIcon(Android.Resource.Drawable.IcDialogInfo);
 				builder.SetNeutralButton("OK", delegate(Object sender, DialogClickEventArgs e) {});
 				var alert = builder.Create();
 				alert.Show();
@@ -567,9 +567,9 @@ namespace PowerSIGNAL {
 						purchase.PurchaseToken = purchase.OrderId;
 						this.m_Licenses.SendLicenseRequest(purchase, null, this.m_Accounts);
 					} catch (Exception) {
-						var message = GetString(Resource.String.error_license_trial);
+						var message = GetString(Resource.String.license_trial_unavailable);
 						this.RunOnUiThread(() => {
-							var builder = new AlertDialog.Builder(this).SetTitle(Resource.String.error_purchase).SetMessage(message).SetIcon(Android.Resource.Drawable.IcDialogInfo);
+							var builder = new AlertDialog.Builder(this).SetTitle(Resource.String.error_occured).SetMessage(message).SetIcon(Android.Resource.Drawable.IcDialogInfo);
 							builder.SetNeutralButton("OK", delegate(Object sender, DialogClickEventArgs e) {});
 							var alert = builder.Create();
 							alert.Show();
@@ -588,9 +588,9 @@ namespace PowerSIGNAL {
 						purchase.PurchaseToken = purchase.OrderId;
 						this.m_Licenses.SendLicenseRequest(purchase, null, this.m_Accounts);
 					} catch (Exception) {
-						var message = GetString(Resource.String.error_license_adhoc);
+						var message = GetString(Resource.String.license_day_unavailable);
 						this.RunOnUiThread(() => {
-							var builder = new AlertDialog.Builder(this).SetTitle(Resource.String.error_purchase).SetMessage(message).SetIcon(Android.Resource.Drawable.IcDialogInfo);
+							var builder = new AlertDialog.Builder(this).SetTitle(Resource.String.error_occured).SetMessage(message).SetIcon(Android.Resource.Drawable.IcDialogInfo);
 							builder.SetNeutralButton("OK", delegate(Object sender, DialogClickEventArgs e) {});
 							var alert = builder.Create();
 							alert.Show();
@@ -647,7 +647,7 @@ namespace PowerSIGNAL {
 					if (this.m_RewardedVideoAd == null || !this.m_RewardedVideoIsLoading) this.LoadRewardedVideoAd();
 					if (this.m_InterstitialAd == null || !this.m_InterstitialAd.IsLoading) this.LoadInterestialAd();
 					this.UpdateAdHocOrTrial();
-					Toast.MakeText(this, Resource.String.error_license_adhoc, ToastLength.Long).Show();
+					Toast.MakeText(this, Resource.String.license_day_unavailable, ToastLength.Long).Show();
 				}
 				return;
 			}
@@ -683,7 +683,7 @@ namespace PowerSIGNAL {
 			base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
 			if (permissions.Length == 0 || grantResults.Length == 0) {
 				if (requestCode == 1 || requestCode == 2) {
-					Toast.MakeText(this, Resource.String.error_account, ToastLength.Long).Show();
+					Toast.MakeText(this, Resource.String.buy_permission_accounts, ToastLength.Long).Show();
 				}
 				return;
 			}
@@ -699,7 +699,7 @@ namespace PowerSIGNAL {
 					}
 					this.BuyProduct(this.m_BuyProductID, this.m_BuyItemType, this.m_BuyPayload);
 				} else {
-					Toast.MakeText(this, Resource.String.error_account, ToastLength.Long).Show();
+					Toast.MakeText(this, Resource.String.buy_permission_accounts, ToastLength.Long).Show();
 				}
 				return;
 			}
@@ -716,7 +716,7 @@ namespace PowerSIGNAL {
 					this.EnsureMissingLicenses(this.m_MissingLicenses);
 					this.UpdateByProductsAndPurchases();
 				} else {
-					Toast.MakeText(this, Resource.String.error_account, ToastLength.Long).Show();
+					Toast.MakeText(this, Resource.String.buy_permission_accounts, ToastLength.Long).Show();
 				}
 			}
 		}

@@ -153,7 +153,7 @@ namespace PowerSIGNAL
             base.OnCreate(savedInstanceState);
             SetupDeviceName();
 
-            SetContentView(Resource.Layout.main);
+            SetContentView(Resource.Layout.Main);
             m_InitCounter++;
             try
             {
@@ -272,12 +272,12 @@ namespace PowerSIGNAL
                 try
                 {
                     lblCompetitionName = null;
-                    lblCompetitor = View.FindViewById<TextView>(Resource.Id.lblCompCompetitor);
-                    lblWeight = View.FindViewById<TextView>(Resource.Id.lblCompWeight);
+                    lblCompetitor = View.FindViewById<TextView>(Resource.Id.lblCompetitor);
+                    lblWeight = View.FindViewById<TextView>(Resource.Id.lblWeight);
                     lblUnit = null;
-                    lblPeriod = View.FindViewById<TextView>(Resource.Id.lblCompPeriod);
+                    lblPeriod = View.FindViewById<TextView>(Resource.Id.lblPeriod);
                     lblFunction = null;
-                    lblFunctionShort = View.FindViewById<TextView>(Resource.Id.lblCompFunctionShort);
+                    lblFunctionShort = View.FindViewById<TextView>(Resource.Id.lblFunctionShort);
                 }
                 finally
                 {
@@ -316,11 +316,11 @@ namespace PowerSIGNAL
             }
 
             AlertDialog alertDiag = new AlertDialog.Builder(this)
-                .SetTitle(Resource.String.CloseProgramTitle)
-                .SetMessage(Resource.String.CloseProgramMessage)
+                .SetTitle(Resource.String.quit)
+                .SetMessage(Resource.String.quit_question)
                 .SetIcon(Android.Resource.Drawable.IcDialogAlert)
-                .SetPositiveButton(Resource.String.CloseProgramStay, (object c, DialogClickEventArgs ev) => { })
-                .SetNegativeButton(Resource.String.CloseProgramLeave, (object c, DialogClickEventArgs ev) => { base.OnBackPressed(); })
+                .SetPositiveButton(Resource.String.no, (object c, DialogClickEventArgs ev) => { })
+                .SetNegativeButton(Resource.String.quit, (object c, DialogClickEventArgs ev) => { base.OnBackPressed(); })
                 .Create();
             alertDiag.Show();
         }
@@ -437,7 +437,7 @@ namespace PowerSIGNAL
                     if (m_Referee.Function != null)
                         lblFunction.Text = FormatHelper.FormatFunction(m_Referee.Function.Value, m_Referee.Competition.Type ?? CompetitionType.Powerlifting, m_Referee.Number);
                     else
-                        lblFunction.Text = GetString(Resource.String.NotAssignedYet);
+                        lblFunction.Text = GetString(Resource.String.waiting_for_assignment);
                 }
                 if (lblFunctionShort != null)
                 {
@@ -457,7 +457,7 @@ namespace PowerSIGNAL
                 {
                     if (!functionOnly)
                     {
-                        lblStatus.Text = GetString(Resource.String.NotConnected);
+                        lblStatus.Text = GetString(Resource.String.disconnected);
                         pnlStatus.Visibility = ViewStates.Visible;
                     }
                 }
@@ -468,7 +468,7 @@ namespace PowerSIGNAL
                 }
                 else if (!bFunc)
                 {
-                    lblStatus.Text = GetString(Resource.String.NotAssignedYet);
+                    lblStatus.Text = GetString(Resource.String.waiting_for_assignment);
                     pnlStatus.Visibility = ViewStates.Visible;
                 }
                 else
@@ -493,15 +493,15 @@ namespace PowerSIGNAL
             if (updateType)
             {
                 if (pnlButtons != null)
-                    pnlButtons.Visibility = (type != CompetitionType.PoleDancing ? ViewStates.Visible : ViewStates.Gone);
+                    pnlButtons.Visibility = (type != CompetitionType.PoleDance ? ViewStates.Visible : ViewStates.Gone);
 
                 if (pnlPoleDance != null)
-                    pnlPoleDance.Visibility = (type == CompetitionType.PoleDancing ? ViewStates.Visible : ViewStates.Gone);
+                    pnlPoleDance.Visibility = (type == CompetitionType.PoleDance ? ViewStates.Visible : ViewStates.Gone);
             }
 
             #region Reset
 
-            if (type == CompetitionType.PoleDancing)
+            if (type == CompetitionType.PoleDance)
             {
                 #region Setup real-estate
 
@@ -590,7 +590,7 @@ namespace PowerSIGNAL
             {
                 Powerlifter.Results.Propagators.TimerData td = m_Timer.TimerData;
                 btnTimerStart.Visibility = bTimer ? ViewStates.Visible : ViewStates.Gone;
-                if ((td.Mode == TimerMode.ShotClock) && td.IsRunning)
+                if ((td.Mode == TimerMode.Stopwatch) && td.IsRunning)
                 {
                     btnTimerStart.SetTextColor(Color.WhiteSmoke);
                     btnTimerStart.SetBackgroundColor(Color.DarkBlue);
@@ -665,13 +665,13 @@ namespace PowerSIGNAL
                     if (td.IsRunning)
                     {
                         c = Color.DarkRed;
-                        sText = GetString(Resource.String.TIMER_Stop);
+                        sText = GetString(Resource.String.timer_stop);
                         sCommand = "TIMER,STOP";
                     }
                     else
                     {
                         c = Color.DarkGreen;
-                        sText = GetString(Resource.String.TIMER_Start);
+                        sText = GetString(Resource.String.timer_start);
                         sCommand = "TIMER,START";
                     }
                 }
@@ -758,14 +758,14 @@ namespace PowerSIGNAL
                     }
                 });
             }
-            catch (LicenseException)
+            catch (Powerlifter.Licensing.LicenseException)
             {
                 AlertDialog alertDiag = new AlertDialog.Builder(this)
-                    .SetTitle(Resource.String.NoLicenseTitle)
-                    .SetMessage(Resource.String.NoLicenseMessage)
+                    .SetTitle(Resource.String.license_required_title)
+                    .SetMessage(Resource.String.license_required_info)
                     .SetIcon(Android.Resource.Drawable.IcDialogAlert)
-                    .SetPositiveButton(Resource.String.Buy, (object c, DialogClickEventArgs ev) => { StartActivity(typeof(BuyActivity)); })
-                    .SetNegativeButton(Resource.String.Later, (object c, DialogClickEventArgs ev) => { })
+                    .SetPositiveButton(Resource.String.btn_buy, (object c, DialogClickEventArgs ev) => { StartActivity(typeof(BuyActivity)); })
+                    .SetNegativeButton(Resource.String.btn_cancel, (object c, DialogClickEventArgs ev) => { })
                     .Create();
                 alertDiag.Show();
             }
@@ -774,7 +774,7 @@ namespace PowerSIGNAL
                 if (m_Referee.IsActive)
                     m_Referee.Disconnect();
                 AlertDialog alertDiag = new AlertDialog.Builder(this)
-                    .SetTitle(Resource.String.ErrorTitle)
+                    .SetTitle(Resource.String.error_occured)
                     .SetMessage(ex.Message)
                     .SetIcon(Android.Resource.Drawable.IcDialogAlert)
                     .SetNeutralButton("OK", (object c, DialogClickEventArgs ev) => { })
@@ -870,7 +870,7 @@ namespace PowerSIGNAL
         /// </summary>
         private void Referee_ResetRequested(object sender, EventArgs e)
         {
-            if (m_Referee.Competition.Type != CompetitionType.PoleDancing)
+            if (m_Referee.Competition.Type != CompetitionType.PoleDance)
                 return;
 
             m_PoleDancePoints = null;
@@ -950,9 +950,9 @@ namespace PowerSIGNAL
                         ? ((ci.Type == CompetitionType.Athletics) ? Powerlifter.Properties.Messages.Athletics : Powerlifter.Properties.Messages.NoCurrentLifter)
                         : FormatHelper.FormatCompetitorName(ci.Competitor);
                     if ((lblWeight == null) && (ci.Weight != null))
-                        lblCompetitor.Text += ", " + ci.Weight.Value.FormatNumber() + (lblUnit != null ? "" : (" " + MeasureHelper.FormatUnit(ci.Unit ?? MeasureUnit.Kg)));
+                        lblCompetitor.Text += ", " + ci.Weight.Value.FormatNumber() + (lblUnit != null ? "" : (" " + MeasureHelper.FormatUnit(ci.Unit ?? MeasureUnit.Kilogram)));
                 }
-                if (type == CompetitionType.PoleDancing)
+                if (type == CompetitionType.PoleDance)
                 {
                     if (lblUnit != null)
                         lblUnit.Visibility = ViewStates.Gone;
@@ -965,7 +965,7 @@ namespace PowerSIGNAL
                     if (lblUnit != null)
                     {
                         lblUnit.Visibility = ViewStates.Visible;
-                        lblUnit.Text = MeasureHelper.FormatUnit(ci.Unit ?? MeasureUnit.Kg);
+                        lblUnit.Text = MeasureHelper.FormatUnit(ci.Unit ?? MeasureUnit.Kilogram);
                     }
                 }
             }
@@ -1004,7 +1004,7 @@ namespace PowerSIGNAL
                     {
                         if (lblStatus != null)
                         {
-                            lblStatus.Text = "ERROR: " + GetString(Resource.String.SendError);
+                            lblStatus.Text = "ERROR: " + GetString(Resource.String.signal_not_sent);
                             pnlStatus.Visibility = ViewStates.Visible;
                         }
                     });
@@ -1064,7 +1064,7 @@ namespace PowerSIGNAL
             {
                 if (lblStatus != null)
                 {
-                    lblStatus.Text = string.Format(GetString(Resource.String.ReconnectFormat), m_Attempts);
+                    lblStatus.Text = string.Format(GetString(Resource.String.reconnecting), m_Attempts);
                     pnlStatus.Visibility = ViewStates.Visible;
                 }
             });
@@ -1121,7 +1121,7 @@ namespace PowerSIGNAL
                     Powerlifter.Results.Propagators.TimerData _td = m_Timer.TimerData;
                     if (!_td.IsRunning)
                     {
-                        if ((_td.Elapsed > TimeSpan.Zero) && ((_td.Mode == TimerMode.ShotClock) || ((_td.Rest ?? TimeSpan.Zero) > TimeSpan.Zero)))
+                        if ((_td.Elapsed > TimeSpan.Zero) && ((_td.Mode == TimerMode.Stopwatch) || ((_td.Rest ?? TimeSpan.Zero) > TimeSpan.Zero)))
                             m_Timer.StartTimer(_td.Period, _td.Elapsed);
                         else
                             m_Timer.StartTimer(_td.Period, TimeSpan.Zero);
@@ -1155,7 +1155,7 @@ namespace PowerSIGNAL
             {
                 if (!bFailed)
                     RunOnUiThread(() => UpdateElapsedTime(tdLap ?? m_Timer.TimerData));
-                if ((m_Referee.Function != PersonFunction.Timekeeper) || (m_Timer.TimerData.Mode == TimerMode.ShotClock))
+                if ((m_Referee.Function != PersonFunction.Timekeeper) || (m_Timer.TimerData.Mode == TimerMode.Stopwatch))
                     UpdateButtons(false, false);
             }
 
@@ -1175,11 +1175,11 @@ namespace PowerSIGNAL
 
             string sText;
             Color clr = Color.WhiteSmoke;
-            if (td.Mode == TimerMode.ShotClock)
+            if (td.Mode == TimerMode.Stopwatch)
             {
-                bool bSml = (m_Referee.Competition.Type == CompetitionType.PoleDancing);
+                bool bSml = (m_Referee.Competition.Type == CompetitionType.PoleDance);
                 decimal sz = bSml ? 0.1m : 0.01m;
-                sText = MeasureValue.FormatTime(MeasureValue.Round((decimal)td.Elapsed.TotalSeconds, sz), MeasureUnit.Seconds, sz, coverUpperBound: (decimal)iLap);
+                sText = MeasureValue.FormatTime(MeasureValue.Round((decimal)td.Elapsed.TotalSeconds, sz), MeasureUnit.Second, sz, includedLowerPrecision: (decimal)iLap);
             }
             else
             {
@@ -1205,7 +1205,7 @@ namespace PowerSIGNAL
             RunOnUiThread(() =>
             {
                 UpdateElapsedTime(td);
-                if ((m_Referee.Function != PersonFunction.Timekeeper) || (td.Mode == TimerMode.ShotClock))
+                if ((m_Referee.Function != PersonFunction.Timekeeper) || (td.Mode == TimerMode.Stopwatch))
                     UpdateButtons(false, false);
             });
         }
@@ -1215,7 +1215,7 @@ namespace PowerSIGNAL
             RunOnUiThread(() =>
             {
                 UpdateElapsedTime(td);
-                if ((m_Referee.Function != PersonFunction.Timekeeper) || (td.Mode == TimerMode.ShotClock))
+                if ((m_Referee.Function != PersonFunction.Timekeeper) || (td.Mode == TimerMode.Stopwatch))
                     UpdateButtons(false, false);
             });
         }
@@ -1227,13 +1227,13 @@ namespace PowerSIGNAL
 
         private void Timer_NewMessage(IPropagator propagator, PropagatorMessage msg)
         {
-            if (msg.Type == PropagatorMessageType.Error)
+            if (msg.Type == PropagatorMessageType.Initialize)
             {
                 RunOnUiThread(() =>
                 {
                     var _td = m_Timer.TimerData;
                     UpdateElapsedTime(_td);
-                    if ((m_Referee.Function != PersonFunction.Timekeeper) || (_td.Mode == TimerMode.ShotClock))
+                    if ((m_Referee.Function != PersonFunction.Timekeeper) || (_td.Mode == TimerMode.Stopwatch))
                         UpdateButtons(false, false);
                 });
             }
@@ -1321,7 +1321,7 @@ namespace PowerSIGNAL
                         {
                             if (lblStatus != null)
                             {
-                                lblStatus.Text = "ERROR: " + GetString(Resource.String.SendError);
+                                lblStatus.Text = "ERROR: " + GetString(Resource.String.signal_not_sent);
                                 pnlStatus.Visibility = ViewStates.Visible;
                             }
                         });

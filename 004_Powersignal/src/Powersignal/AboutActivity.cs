@@ -20,11 +20,11 @@ namespace PowerSIGNAL {
             // Set our view from the "About" layout resource
             SetContentView(Resource.Layout.About);
             // Get controls
-            lblAppVersion = FindViewById<TextView>(Resource.Id.text_appVersion);
+            lblAppVersion = FindViewById<TextView>(Resource.Id.lblAppVersion);
             lblAppVersion.Text = PackageManager.GetPackageInfo(PackageName, 0).VersionName;
-            lblLicenseName = FindViewById<TextView>(Resource.Id.text_licenseName);
-            lblLicenseInfo = FindViewById<TextView>(Resource.Id.text_licenseInfo);
-            lblPrivacyPolicy = FindViewById<TextView>(Resource.Id.text_privacyLink);
+            lblLicenseName = FindViewById<TextView>(Resource.Id.lblLicenseName);
+            lblLicenseInfo = FindViewById<TextView>(Resource.Id.lblLicenseInfo);
+            lblPrivacyPolicy = FindViewById<TextView>(Resource.Id.lblPrivacyPolicy);
             // Set up clickable privacy policy text
             lblPrivacyPolicy.MovementMethod = LinkMovementMethod.Instance;
             // Update controls
@@ -46,7 +46,7 @@ namespace PowerSIGNAL {
             if (lblLicenseName == null || lblLicenseInfo == null) return;
             if (m_Licenses.Current == null || !m_Licenses.Current.IsValid) {
                 // Unlicensed
-                lblLicenseName.SetText(Resource.String.license_none);
+                lblLicenseName.SetText(Resource.String.license_free);
                 lblLicenseName.SetTextColor(GetResColor(Resource.Color.weakTextColor));
                 lblLicenseInfo.Visibility = Android.Views.ViewStates.Visible;
             } else {
@@ -86,20 +86,20 @@ namespace PowerSIGNAL {
                     lblLicenseName.SetText(Resource.String.license_full);
                     lblLicenseName.SetTextColor(GetResColor(Resource.Color.goodTextColor));
                 } else if (validYear) {
-                    lblLicenseName.Text = string.Format(this.GetString(Resource.String.license_validUntil), expireFull?.ToShortDateString() ?? "?");
+                    lblLicenseName.Text = string.Format(this.GetString(Resource.String.license_year_info), expireFull?.ToShortDateString() ?? "?");
                     lblLicenseName.SetTextColor(GetResColor(Resource.Color.questionableTextColor));
                 } else if (validWeek) {
-                    lblLicenseName.Text = string.Format(this.GetString(Resource.String.license_weekValidUntil), expireFull?.ToShortDateString() ?? "?");
+                    lblLicenseName.Text = string.Format(this.GetString(Resource.String.license_week_info), expireFull?.ToShortDateString() ?? "?");
                     lblLicenseName.SetTextColor(GetResColor(Resource.Color.questionableTextColor));
                 } else if (validAdHoc) {
-                    lblLicenseName.Text = string.Format(this.GetString(Resource.String.license_adHocValidUntil), expireTrial?.ToShortDateString() ?? "?");
+                    lblLicenseName.Text = string.Format(this.GetString(Resource.String.license_day_info), expireTrial?.ToShortDateString() ?? "?");
                     lblLicenseName.SetTextColor(GetResColor(Resource.Color.warningTextColor));
                 } else if (validTrial) {
-                    lblLicenseName.Text = string.Format(this.GetString(Resource.String.license_trialUntil), expireTrial?.ToShortDateString() ?? "?");
+                    lblLicenseName.Text = string.Format(this.GetString(Resource.String.license_trial_info), expireTrial?.ToShortDateString() ?? "?");
                     lblLicenseName.SetTextColor(GetResColor(Resource.Color.warningTextColor));
                 } else {
                     // Unlicensed
-                    lblLicenseName.SetText(Resource.String.license_none);
+                    lblLicenseName.SetText(Resource.String.license_free);
                     lblLicenseName.SetTextColor(GetResColor(Resource.Color.weakTextColor));
                 }
                 lblLicenseInfo.Visibility = Android.Views.ViewStates.Gone;

@@ -17,7 +17,7 @@ namespace PowerSIGNAL
         
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            return inflater.Inflate(Resource.Layout.dialog_competition_details, container, false);
+            return inflater.Inflate(Resource.Layout.Competition, container, false);
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)

@@ -54,7 +54,7 @@ namespace PowerSIGNAL
 				return true;
 
 			foreach (LicenseFile lic in EnumerateValidLicenses(false, true))
-				return (lic.Type == LicenseType.Undefined); // free version
+				return (lic.Type == LicenseType.Limited); // free version
 
 			return true; // expired or missing license
 		}
@@ -208,7 +208,7 @@ namespace PowerSIGNAL
 
 		public void AddLicense(LicenseFile lic)
 		{
-			if (lic.Type == LicenseType.Undefined)
+			if (lic.Type == LicenseType.Limited)
 				throw new ArgumentOutOfRangeException("lic.Type");
 
 			bool hasOld = (this.GetLicense(lic.Key) != null);
@@ -367,7 +367,7 @@ namespace PowerSIGNAL
 				{
 					foreach (Account account in accounts)
 					{
-						XmlNode accountNode = doc.DocumentElement.CreateNode("Account");
+						XmlNode accountNode = XmlUtils.CreateNode(doc.DocumentElement, "Account");
 
 						accountNode.SetNodeValue<string>("@type", account.Type);
 						accountNode.SetNodeValue<string>(".", account.Name);

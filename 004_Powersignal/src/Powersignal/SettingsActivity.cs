@@ -14,10 +14,10 @@ namespace PowerSIGNAL
             base.OnCreate(savedInstanceState);
             this.ActionBar.SetDisplayHomeAsUpEnabled(true);
 
-            this.SetContentView(Resource.Layout.activity_settings);
+            this.SetContentView(Resource.Layout.Settings);
 
             var trx = this.FragmentManager.BeginTransaction();
-            trx.Add(Resource.Id.frmSettings, new SettingsFragment());
+            trx.Add(Resource.Id.settings_root, new SettingsFragment());
             trx.Commit();
         }
     }

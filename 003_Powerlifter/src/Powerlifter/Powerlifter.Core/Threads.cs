@@ -96,7 +96,7 @@ namespace Powerlifter
         /// </summary>
         /// <param name="thread"></param>
         /// <returns></returns>
-        public static bool IsThreadActive(Thread thread)
+        public static bool IsThreadActive(this Thread thread)
         {
             return (thread != null &&
                 thread.IsAlive &&

@@ -162,6 +162,18 @@ namespace PowerSIGNAL
 			// aapt resource value: 0x7f040013
 			public const int yellow = 2130968595;
 			
+			// aapt resource value: 0x7f040014
+			public const int goodTextColor = 2130968596;
+			
+			// aapt resource value: 0x7f040015
+			public const int questionableTextColor = 2130968597;
+			
+			// aapt resource value: 0x7f040016
+			public const int warningTextColor = 2130968598;
+			
+			// aapt resource value: 0x7f040017
+			public const int weakTextColor = 2130968599;
+			
 			static Color()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -72,7 +72,7 @@ namespace PowerSIGNAL
       pref_vibration_ms.Summary = is_narrow ? vibration_ms + " ms" : string.Format(GetString(Resource.String.pref_summary_vibration_ms), vibration_ms);
 
       string hostname = prefs.GetString(pref_hostname.Key, string.Empty);
-      if (IsEmpty(hostname))
+      if (hostname.IsEmpty())
       {
         hostname = NetUtils.GetMachineName();
       }

@@ -49,7 +49,7 @@ namespace PowerSIGNAL
       base.OnCreate(savedInstanceState);
 
       this.m_Preferences = PreferenceManager.GetDefaultSharedPreferences(this);
-      PreferenceManager.SetDefaultValues(this, Resource.Xml.preferences, false);
+      PreferenceManager.SetDefaultValues(this, Resource.Xml.Preferences, false);
 
       if (BaseActivity.m_Started)
       {
@@ -253,15 +253,15 @@ namespace PowerSIGNAL
     {
       switch (item.ItemId)
       {
-        case Resource.Id.mnuBuy:
+        case Resource.Id.MainMenu_buy:
           if (!(this is BuyActivity))
             StartActivity(typeof(BuyActivity));
           return (true);
-        case Resource.Id.mnuSettings:
+        case Resource.Id.MainMenu_settings:
           if (!(this is SettingsActivity))
             StartActivity(typeof(SettingsActivity));
           return (true);
-        case Resource.Id.mnuAbout:
+        case Resource.Id.MainMenu_about:
           if (!(this is AboutActivity))
             StartActivity(typeof(AboutActivity));
           return (true);
