@@ -79,7 +79,7 @@ namespace Powerlifter.Formulas
         {
             if (sex == Sex.Female)
             {
-                return (score + m_Women_C) / (bodyWeight + m_Women_B) / m_Women_A;
+                return (score + m_Women_C) * (bodyWeight + m_Women_B) / m_Women_A;
             }
 
             return (m_Men_B * bodyWeight - m_Men_C + score ) / m_Men_A;
