@@ -8,7 +8,7 @@ namespace Powerlifter.Licensing
 {
 	public class LicenseFile
 	{
-		private static readonly RSACryptoServiceProvider m_PublicKey;
+		private static RSACryptoServiceProvider m_PublicKey => LicenseHelper.LoadPublicKey();
 
 		private string m_Key;
 		private LicenseType m_Type;
@@ -85,11 +85,6 @@ namespace Powerlifter.Licensing
 		public LicenseProduct Global
 		{
 			get { return m_Products.Global; }
-		}
-
-		static LicenseFile()
-		{
-			m_PublicKey = LicenseHelper.LoadPublicKey();
 		}
 
 		public LicenseFile()
