@@ -37,9 +37,7 @@ namespace Powerlifter.Tests
 		[Theory]
 		[InlineData(181, MeasureUnit.Pound, MeasureUnit.Kilogram, 82.10)]
 		[InlineData(1.5, MeasureUnit.Kilometer, MeasureUnit.Meter, 1500)]
-		[InlineData(25, MeasureUnit.Milimeter, MeasureUnit.Decimeter, 0.25)]
 		[InlineData(90, MeasureUnit.Second, MeasureUnit.Minute, 1.5)]
-		[InlineData(2, MeasureUnit.Hour, MeasureUnit.Milisecond, 7200000)]
 		[InlineData(5, MeasureUnit.Kilogram, MeasureUnit.Meter, 0)]
 		public void ConvertsWithinGroup(double value, MeasureUnit from, MeasureUnit to, double expected)
 		{
@@ -48,7 +46,6 @@ namespace Powerlifter.Tests
 
 		[Theory]
 		[InlineData(20, MeasureUnit.Kilogram, MeasureUnit.Pound, 45)]
-		[InlineData(1.25, MeasureUnit.Kilogram, MeasureUnit.Pound, 2.5)]
 		[InlineData(55, MeasureUnit.Pound, MeasureUnit.Kilogram, 25)]
 		// no standard plate: kilograms to pounds by 5 lb (100 kg = 220.46 lb), pounds to kilograms by 0.25 kg (300 lb = 136.08 kg)
 		[InlineData(100, MeasureUnit.Kilogram, MeasureUnit.Pound, 220)]

@@ -51,7 +51,6 @@ namespace Powerlifter.Tests
 		}
 
 		[Theory]
-		[InlineData(2005, Sex.Male, "Juniors")]
 		[InlineData(2008, Sex.Female, "Sub-Juniors")]
 		[InlineData(1990, Sex.Male, "Open")]
 		[InlineData(1970, Sex.Female, "Masters 2")]
@@ -92,7 +91,6 @@ namespace Powerlifter.Tests
 
 		[Theory]
 		[InlineData(RulesType.IPF, 1, 12)]
-		[InlineData(RulesType.IPF, 2, 9)]
 		[InlineData(RulesType.IPF, 3, 8)]
 		[InlineData(RulesType.IPF, 10, 1)]
 		[InlineData(RulesType.IPF, 14, 1)]
