@@ -12,8 +12,7 @@ namespace SignalStub
 @"Stand-in for the desktop SIGNAL program: the server PowerSIGNAL's referees connect to.
 
 Usage: mono SignalServer.exe [options]
-  --address IP               bind address for TCP and UDP (default 127.0.0.1)
-  --port N                   TCP and UDP port (default 9125)
+  --port N                   TCP and UDP port on 127.0.0.1 (default 9125; 0 = a free one)
   --machine NAME             machine name sent in answer to the UDP ""PING"" scan (default SIGNAL)
   --function F               handshake answer FUNCTION:F (e.g. Referee, Timekeeper; 0 or None = none)
   --number N                 handshake answer NUMBER:N
@@ -53,7 +52,6 @@ Ctrl+C ends it.";
 					var value = args[++i];
 					switch (name)
 					{
-						case "--address": options.Address = IPAddress.Parse(value); break;
 						case "--port": options.Port = int.Parse(value); break;
 						case "--machine": options.MachineName = value; break;
 						case "--function": options.Function = value; break;

@@ -15,7 +15,7 @@ namespace SignalStub
 	/// </summary>
 	public class SignalServerOptions
 	{
-		public IPAddress Address { get; set; } = IPAddress.Loopback;
+		public IPAddress Address { get; } = IPAddress.Loopback; // loopback only
 		public int Port { get; set; } = 9125;
 		public string MachineName { get; set; } = "SIGNAL";
 		public string Function { get; set; }
@@ -178,7 +178,7 @@ namespace SignalStub
 					else
 						r.Socket.Shutdown(SocketShutdown.Both);
 				}
-				catch (SocketException)
+				catch (Exception ex) when (ex is SocketException || ex is ObjectDisposedException) // closed meanwhile by Serve
 				{
 				}
 				r.Socket.Close();
