@@ -131,6 +131,8 @@ namespace Powerlifter.Referees.Network
 				m_Worker = null;
 			}
 
+			if (m_Socket == null) // the worker disconnected meanwhile
+				return;
 			NetUtils.DisconnectClient(m_Socket);
 			m_Buffer.Clear();
 			m_Socket = null;
