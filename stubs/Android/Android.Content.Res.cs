@@ -127,7 +127,8 @@ namespace Android.Content.Res
 
 		// --- files ---
 
-		internal static string Folder => System.IO.Path.Combine(System.IO.Path.GetDirectoryName(DeviceRuntime.App.Location), "Resources");
+		// the app's own folder (CodeBase), also when a test runner runs a shadow copy of the assembly
+		internal static string Folder => System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(DeviceRuntime.App.CodeBase).LocalPath), "Resources");
 
 		/// <summary>Folder names to look in for a type, most specific first: type-cs-rCZ, type-cs, type.</summary>
 		IEnumerable<string> Folders(string type)
