@@ -1366,6 +1366,7 @@ namespace PowerSIGNAL
                     m_PoleDancePoints += kvp.Value;
 
                 UpdatePoleDancePoints(key.ParseInt() - 1);
+                UpdateButtons(false, false);
             }
         }
 
