@@ -59,7 +59,8 @@ namespace Android
 				Rotated = false;
 				Landscape = NaturalLandscape;
 				Java.Util.Locale.Reset();
-				// .NET on the phone starts in the device's culture (only the UI thread here: the host's other threads keep theirs)
+				// .NET on the phone starts in the device's culture (only the UI thread here: the host's other threads keep theirs;
+				// Device.exe, a process of its own, also makes it the installed culture, which a shared test process cannot)
 				Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = CultureInfo.CreateSpecificCulture(DeviceSettings.Locale);
 				Content.Res.Resources.Reset();
 				Preferences.PreferenceManager.Reset();

@@ -1,7 +1,9 @@
 // Stand-in for an Android phone running PowerSIGNAL: the device's facts come from the options, the
 // app is driven by typed commands, and the screen is printed after each one.
 using System;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 using Android;
 
 namespace Device
@@ -44,6 +46,9 @@ namespace Device
 						default: throw new ArgumentException("unknown option " + args[i]);
 					}
 				}
+				// Xamarin.Android starts Mono with LANG set to the device's locale: it is the process' installed culture (Mono keeps it here)
+				typeof(CultureInfo).GetField("default_current_culture", BindingFlags.Static | BindingFlags.NonPublic)
+					?.SetValue(null, CultureInfo.ReadOnly(CultureInfo.CreateSpecificCulture(DeviceSettings.Locale)));
 			}
 			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
 			{
