@@ -155,6 +155,7 @@ namespace Powerlifter.Tests
 			Assert.Contains("(MainActivity) landscape", host.Screen());
 
 			// narrow screen: the summaries are the bare values
+			int width = DeviceSettings.ScreenWidth;
 			DeviceSettings.ScreenWidth = 600;
 			try
 			{
@@ -163,7 +164,7 @@ namespace Powerlifter.Tests
 				Assert.Equal("Vibration length (ms)\n80 ms", Text("vibration_ms"));
 				Assert.Equal("Device name\nphone-7", Text("hostname"));
 			}
-			finally { DeviceSettings.ScreenWidth = 1080; }
+			finally { DeviceSettings.ScreenWidth = width; }
 		}
 
 		// 11. Settings while connected (behind the licence check); 14. with no licence the key sent is ANDROID
