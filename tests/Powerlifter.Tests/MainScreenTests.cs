@@ -244,7 +244,7 @@ namespace Powerlifter.Tests
 			Assert.Equal(count + 1, Android.OS.Vibrator.VibrationCount);
 			m_Host.Tap("btnPoleDance_Reset");
 			Assert.Equal("?", Text("lblWeight"));
-			Assert.False(m_Host.Find("btnPoleDance_Send").Enabled);
+			Assert.True(Visible("btnPoleDance_Start") && !Visible("btnPoleDance_Send"), m_Host.Screen());
 		}
 
 		[Fact]

@@ -1292,6 +1292,7 @@ namespace PowerSIGNAL
                 m_PoleDanceDetails.Clear();
                 m_PoleDancePoints = null;
                 UpdatePoleDancePoints(null);
+                UpdateButtons(false, false);
             }
             else if (sender == btnPoleDance_Send)
             {
