@@ -171,36 +171,18 @@ namespace Powerlifter.Tests
 		[Fact]
 		public void ConnectedHostnameChangeRenamesTheDeviceAndVibrationFollowsItsSetting()
 		{
-			// Port 9125 is fixed, and SIGNAL stand-ins elsewhere on this machine share it (Mono's ReuseAddress): this
-			// test counts only the lines of its own device, by name, and connects again when another SIGNAL took it.
-			string tag = Guid.NewGuid().ToString("N").Substring(0, 8), name = DeviceSettings.Hostname = "phone-" + tag, judge = "judge-" + tag;
-			var mine = new System.Collections.Generic.List<string>();
-			bool Got(string line) { lock (mine) return mine.Contains(line); }
+			string judge = "judge-1";
+			bool Got(string line) => m_Server.WaitForLine(l => l == line, TimeSpan.FromSeconds(5)) != null;
 			m_Server = new SignalServer(new SignalServerOptions { Function = "Referee", Log = null });
-			m_Server.LineReceived += (who, line) => { if (who.EndsWith(" " + name) || who.EndsWith(" " + judge)) lock (mine) mine.Add(line); };
 			m_Server.AcceptKey("ANDROID");
 			m_Server.Start();
 			var host = Start(); // the scan finds SIGNAL and connects
-			for (int i = 0; !SpinWait.SpinUntil(() => Got("LICENSE:ANDROID"), 3000); i++)
-			{
-				Assert.True(i < 10, "SIGNAL got no connection");
-				if (host.Screen().Contains("[dialog] Licence required"))
-					host.Press("Later");
-				WaitFor(() => host.Find("pnlConnection") == null || host.Find("btnConnect").Enabled, "Connect");
-				if (host.Find("pnlConnection") == null) // connected: to another SIGNAL unless to this one just now
-				{
-					if (!Got("LICENSE:ANDROID"))
-						host = Start();
-					continue;
-				}
-				host.Type("edtHost", "127.0.0.1");
-				host.Tap("btnConnect");
-			}
+			Assert.True(Got("LICENSE:ANDROID"));
 			WaitFor(() => host.Find("pnlConnection") == null && host.Find("btnWhite").Enabled, "the connection");
 
 			int count = Android.OS.Vibrator.VibrationCount;
 			host.Tap("btnWhite");
-			WaitFor(() => Got("SIGNAL W"), "SIGNAL W");
+			Assert.True(Got("SIGNAL W"));
 			Assert.Equal(count + 1, Android.OS.Vibrator.VibrationCount);
 			Assert.Equal(80, Android.OS.Vibrator.LastVibrationMs);
 
@@ -209,10 +191,10 @@ namespace Powerlifter.Tests
 			host.Tap("hostname");
 			host.Type("edit", judge);
 			host.Press("OK");
-			WaitFor(() => Got("CHANGE MACHINE, " + judge), "CHANGE MACHINE");
+			Assert.True(Got("CHANGE MACHINE, " + judge));
 			host.Back();
 			host.Tap("btnRed");
-			WaitFor(() => Got("SIGNAL R"), "SIGNAL R");
+			Assert.True(Got("SIGNAL R"));
 			Assert.Equal(count + 1, Android.OS.Vibrator.VibrationCount);
 		}
 
