@@ -111,12 +111,14 @@ namespace Powerlifter.Tests
 			// The first start in this process reads the test host's installed culture (Device.exe makes it the device's);
 			// after it each start follows the device locale as it is then, as the app does when the system language changed.
 			Start();
-			foreach (var (locale, ui, runtime) in new[] { ("cs-CZ", "cs-CZ", "cs-CZ"), ("sk-SK", "sk-SK", "sk-SK"), ("en-US", "en-US", "en-US"), ("ja-JP", "en-US", "en-US"), ("de-AT", "en-US", "de-DE") })
+			// the screen's texts (values-cs, values-sk) and the library's (Messages satellites) follow the UI culture; others fall back to English
+			foreach (var (locale, ui, runtime, connect, lifter) in new[] { ("cs-CZ", "cs-CZ", "cs-CZ", "Připojit", "Žádný aktuální závodník"), ("sk-SK", "sk-SK", "sk-SK", "Pripojiť", "Žiadny aktuálny pretekár"), ("en-US", "en-US", "en-US", "Connect", "No current lifter"), ("ja-JP", "en-US", "en-US", "Connect", "No current lifter"), ("de-AT", "en-US", "de-DE", "Connect", "No current lifter") })
 			{
 				var host = Start(locale);
 				string[] cultures = null;
-				host.RunOnUi(() => cultures = new[] { Thread.CurrentThread.CurrentUICulture.Name, Thread.CurrentThread.CurrentCulture.Name, Java.Util.Locale.Default.ToString() });
-				Assert.Equal(new[] { ui, runtime, ui.Replace('-', '_') }, cultures);
+				host.RunOnUi(() => cultures = new[] { Thread.CurrentThread.CurrentUICulture.Name, Thread.CurrentThread.CurrentCulture.Name, Java.Util.Locale.Default.ToString(), Powerlifter.Properties.Messages.NoCurrentLifter });
+				Assert.Equal(new[] { ui, runtime, ui.Replace('-', '_'), lifter }, cultures);
+				Assert.Equal(connect, Text("btnConnect"));
 			}
 		}
 
