@@ -175,6 +175,37 @@ namespace Powerlifter.Tests
 		}
 
 		[Fact]
+		public void CommandRightAfterTheHandshakeAnswerIsKept()
+		{
+			var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			listener.Start();
+			System.Net.Sockets.Socket socket = null;
+			var serve = new Thread(() =>
+			{
+				socket = listener.AcceptSocket();
+				var reader = new System.IO.StreamReader(new System.Net.Sockets.NetworkStream(socket, false));
+				while (reader.ReadLine()?.Length > 0) { }
+				socket.Send(System.Text.Encoding.ASCII.GetBytes("FUNCTION:Referee\r\n\r\nRESET\r\n")); // one write: answer and a command
+			});
+			serve.Start();
+			var client = new TcpRefereeClient();
+			var reset = 0;
+			client.ResetRequested += (s, e) => Interlocked.Increment(ref reset);
+			try
+			{
+				client.Connect("127.0.0.1", ((System.Net.IPEndPoint)listener.LocalEndpoint).Port, "ANDROID");
+				Assert.Equal(PersonFunction.Referee, client.Function);
+				Until(() => reset == 1);
+			}
+			finally
+			{
+				client.Disconnect();
+				socket?.Close();
+				listener.Stop();
+			}
+		}
+
+		[Fact]
 		public void LineBufferJoinsPartialReads()
 		{
 			var b = new TcpBuffer();

@@ -154,10 +154,10 @@ namespace Powerlifter.Referees.Network {
                     m_Function = null;
                     m_Number = null;
 
-                    using (var stream = new System.IO.StreamReader(new NetworkStream(m_Socket, false), System.Text.Encoding.UTF8, false, m_Socket.ReceiveBufferSize)) {
+                    using (var stream = new NetworkStream(m_Socket, false)) {
                         String line = null;
 
-                        while ((line = stream.ReadLine()) != null) {
+                        while ((line = ReadHandshakeLine(stream)) != null) {
                             if (line.Length == 0)
                                 break;
 
@@ -485,6 +485,18 @@ namespace Powerlifter.Referees.Network {
             if (cmd == null) return;
 
             Send(cmd);
+        }
+
+        private static String ReadHandshakeLine(System.IO.Stream stream) {
+            var bytes = new System.Collections.Generic.List<Byte>();
+            Int32 b;
+            while ((b = stream.ReadByte()) != -1) {
+                if (b == '\n') break;
+                bytes.Add((Byte)b);
+            }
+            if (b == -1 && bytes.Count == 0) return null;
+            if (bytes.Count > 0 && bytes[bytes.Count - 1] == '\r') bytes.RemoveAt(bytes.Count - 1);
+            return System.Text.Encoding.UTF8.GetString(bytes.ToArray());
         }
 
         #region Private Members
