@@ -141,7 +141,7 @@ namespace Powerlifter.Rules
       RulesBarItem weight = null;
       if (division != null && division.Category == DivisionCategory.SubJuniors)
       {
-        weight = GetDefinition((int)Sex.SubJuniors);
+        m_Items.TryGetValue((int)Sex.SubJuniors, out weight);
       }
       if (weight == null) weight = GetDefinition((int?)sex);
       return weight;
