@@ -188,6 +188,7 @@ namespace Powerlifter.Formats.Syntax
         {
             m_ActualIndex = 0;
             m_ActualState = m_DefaultState;
+            m_PeekToken = null;
             m_NotFound.Clear();
             m_LastMatches.Clear();
 
@@ -320,7 +321,7 @@ namespace Powerlifter.Formats.Syntax
                     
                     if(!expr.Contains("(?<" + n + ">"))
                     {
-                        string x = m_LastMatches[p].Groups[n].Value;
+                        string x = m_LastMatches.ContainsKey(p) ? m_LastMatches[p].Groups[n].Value : string.Empty;
                         x = x.Replace(@"\", @"\\");
                         x = x.Replace(@".", @"\.");
                         x = x.Replace(@"(", @"\(");
@@ -331,6 +332,10 @@ namespace Powerlifter.Formats.Syntax
                         x = x.Replace(@"]", @"\]");
                         x = x.Replace(@"$", @"\$");
                         x = x.Replace(@"^", @"\^");
+                        x = x.Replace(@"*", @"\*");
+                        x = x.Replace(@"+", @"\+");
+                        x = x.Replace(@"?", @"\?");
+                        x = x.Replace(@"|", @"\|");
                         expr = expr.Replace(@"\k<" + p + "[" + n + "]>", "(?:" + x + ")");
                     }
                     
