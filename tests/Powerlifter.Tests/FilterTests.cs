@@ -73,6 +73,7 @@ namespace Powerlifter.Tests
 		[InlineData("()")]
 		[InlineData("Weight 60")]
 		[InlineData(" ")]
+		[InlineData("Max(, 70) = 70")]
 		public void MalformedExpressionIsRefused(string expression)
 		{
 			Assert.ThrowsAny<ArgumentException>(() => FilterExpression.Parse(expression).Match(new Lifter()));

@@ -122,7 +122,7 @@ namespace Powerlifter.Formats.Filters
                     {
                         FilterExpressionNode last = nodes[nodes.Count - 1];
                         
-                        if(start == null || delimiter || (last.IsOperator && last.Right == null))
+                        if(start == null || delimiter || last == start || (last.IsOperator && last.Right == null))
                         {
                             throw new ArgumentException("Syntax error on index " + token.Index + ", invalid delimiter!", "expr");
                         }
