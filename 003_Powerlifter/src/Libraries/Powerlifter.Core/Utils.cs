@@ -142,7 +142,7 @@ namespace Powerlifter
 					return false;
 			}
 
-			Y += Y < 54 ? 2000 : 1900;
+			Y += Y < 54 && rc.Length == 10 ? 2000 : 1900;
 
 			// past?
 			if (Y > DateTime.Today.Year)
@@ -739,7 +739,7 @@ namespace Powerlifter
 			}
 			catch
 			{
-				return Activator.CreateInstance(type, BindingFlags.NonPublic, null, args, null);
+				return Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
 			}
 		}
 
