@@ -129,13 +129,21 @@ namespace Powerlifter.Tests
 			Assert.Equal(7, root.GetNodeValue<int>("lifter/@lot"));
 			Assert.Equal(700.5m, root.GetNodeValue<decimal>("lifter/total"));
 			Assert.Equal(42, root.GetNodeValue("lifter/missing", 42));
-			Assert.Equal(new DateTime(2024, 6, 1, 9, 0, 0), root.GetNodeValue<DateTime>("@date"));
+			var date = root.GetNodeValue<DateTime>("@date");
+			Assert.Equal(new DateTime(2024, 6, 1, 9, 0, 0, DateTimeKind.Utc).ToLocalTime(), date);
+			Assert.Equal(DateTimeKind.Local, date.Kind);
 			root.SetNodeValue("lifter/attempts/@count", 3);
 			root.SetNodeValue("referee/name", "Eva");
 			Assert.Equal("3", doc.SelectSingleNode("/meet/lifter/attempts/@count").Value);
 			Assert.Equal("Eva", root.GetNodeValue<string>("referee/name"));
 			Assert.Equal("true", XmlUtils.GetValueForXml(true));
 			Assert.True(XmlUtils.GetValueFromXml<bool>("ano"));
+
+			var small = new XmlDocument();
+			small.LoadXml("<?xml version='1.0'?><r a='1'>Žluť</r>");
+			small.DocumentElement.SetNodeValue("@a", null);
+			Assert.Equal("<r>Žluť</r>", XmlUtils.DocumentToString(small, true));
+			Assert.Equal("<?xml version=\"1.0\" encoding=\"utf-16\"?>\n<r>Žluť</r>", XmlUtils.DocumentToString(small, System.Text.Encoding.Unicode).Replace("\r\n", "\n"));
 		}
 
 		[Fact]

@@ -121,12 +121,16 @@ namespace Powerlifter
                     }
 
                     byte[] ab = ms.ToArray();
-                    xml = enc.GetString(ab, 0, ab.Length).Trim();
+                    xml = enc.GetString(ab, 0, ab.Length).TrimStart('\uFEFF').Trim(); // without the byte order mark that Save writes
                 }
                 else
                 {
+                    ms.SetLength(0);
+                    StreamWriter sw = new StreamWriter(ms, encoding);
+                    doc.Save(sw);
+                    sw.Flush();
                     byte[] ab = ms.ToArray();
-                    xml = encoding.GetString(ab, 0, ab.Length).Trim();
+                    xml = encoding.GetString(ab, 0, ab.Length).TrimStart('\uFEFF').Trim(); // without the byte order mark that Save writes
                 }
             }
 
@@ -134,7 +138,7 @@ namespace Powerlifter
             {
                 if (xml.IndexOf("<?xml") == 0)
                 {
-                    xml = xml.Substring(xml.IndexOf("?>") + 3);
+                    xml = xml.Substring(xml.IndexOf("?>") + 2).TrimStart();
                 }
             }
 
@@ -655,7 +659,7 @@ namespace Powerlifter
                         node.ParentNode.RemoveChild(node);
                         break;
                     case XmlNodeType.Attribute:
-                        node.ParentNode.Attributes.Remove((XmlAttribute)node);
+                        ((XmlAttribute)node).OwnerElement.Attributes.Remove((XmlAttribute)node);
                         break;
                     default:
                         break;
@@ -922,7 +926,7 @@ namespace Powerlifter
                     return dt;
                 }
 
-                return DateTime.ParseExact(value, "u", CultureInfo.CurrentCulture);
+                return DateTime.ParseExact(value, "u", CultureInfo.CurrentCulture, DateTimeStyles.AssumeUniversal);
             }
 
             if (dataType == typeof(TimeSpan))
