@@ -173,7 +173,7 @@ namespace Powerlifter
                 {
                     result++;
                 }
-                if (end > e)
+                if (end > e && e >= s)
                 {
                     result++;
                 }
