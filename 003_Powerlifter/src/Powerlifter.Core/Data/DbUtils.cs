@@ -102,7 +102,11 @@ namespace Powerlifter
 		}
 		public static bool HasColumn(IDataReader reader, string column)
 		{
-			return reader.GetOrdinal(column) >= 0;
+			for (int i = 0; i < reader.FieldCount; i++)
+			{
+				if (String.Equals(reader.GetName(i), column, StringComparison.OrdinalIgnoreCase)) return true;
+			}
+			return false;
 		}
 		public static object GetColumnValue(DataRow row, string column, object defaultValue, Type dataType)
 		{
