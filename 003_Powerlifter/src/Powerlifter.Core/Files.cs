@@ -75,7 +75,7 @@ namespace Powerlifter
                     {
                         continue;
                     }
-                    if (part == ".." && parts.Count > 0)
+                    if (part == ".." && parts.Count > 0 && parts[parts.Count - 1] != "..")
                     {
                         parts.RemoveAt(parts.Count - 1);
                         continue;
@@ -515,7 +515,7 @@ namespace Powerlifter
         /// <param name="includeSubdirs">Daca se copiaza si subdirectoarele.</param>
         public static void CopyDirectory(string sourcePath, string targetPath, bool includeSubdirs)
         {
-            string[] sourcePaths = SearchDirectories(sourcePath, includeSubdirs);
+            string[] sourcePaths = includeSubdirs ? SearchDirectories(sourcePath, true) : new string[] { sourcePath };
             
             foreach (string currSourceDir in sourcePaths)
             {
