@@ -24,6 +24,7 @@ namespace Powerlifter
         
         public static StringBuilder HandleBuffer(StringBuilder text)
         {
+            text.Replace("\\", "\\\\");
             text.Replace("\"", "\\\"");
             text.Replace("'", "\\'");
             text.Replace("\r", "\\r");
