@@ -121,6 +121,7 @@ namespace Powerlifter.Binding
 					AEventName,
 					BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 				if (ei == null) return 2;
+				if (AHandler == null) return 0;
 				ei.AddEventHandler(AObject, AHandler);
 				return 1;
 			}
@@ -144,6 +145,7 @@ namespace Powerlifter.Binding
 					AEventName,
 					BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 				if (ei == null) return 2;
+				if (AHandler == null) return 0;
 				ei.RemoveEventHandler(AObject, AHandler);
 				return 1;
 			}
