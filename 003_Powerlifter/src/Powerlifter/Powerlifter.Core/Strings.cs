@@ -694,9 +694,13 @@ namespace Powerlifter
             foreach (char thisChar in text)
             {
                 if (char.IsDigit(thisChar) ||
-                    (((thisChar == ',') || (thisChar == '.')) && (!decimalSep)) ||
+                    (thisChar == ',') || (thisChar == '.') ||
                     (allowMinus && thisChar == '-' && newStr.Length == 0))
                 {
+                    // Only the last separator is kept as the decimal separator.
+                    if (decimalSep && ((thisChar == ',') || (thisChar == '.')))
+                        newStr.Remove(newStr.ToString().LastIndexOfAny(new[] { ',', '.' }), 1);
+
                     newStr.Append(thisChar);
 
                     // Marks the decimal separator.
