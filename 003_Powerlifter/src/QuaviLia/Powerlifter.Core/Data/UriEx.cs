@@ -125,7 +125,7 @@ namespace Powerlifter
 
 		#region UriEx instance
 
-		private static readonly Regex rxQuery = new Regex(@"(?<param>.+?)=(?<value>.*?(?=&)|.*$)?(&|$)", RegexOptions.Multiline);
+		private static readonly Regex rxQuery = new Regex(@"(?<param>[^&=]+)(=(?<value>[^&]*))?(&|$)", RegexOptions.Multiline);
 
 		private string setLocalPath;
 		private string setDocument;
