@@ -140,9 +140,11 @@ namespace Powerlifter.Network.Http
 			{
 				if (e.Response == null)
 					throw e;
-				HttpWebResponse res = (HttpWebResponse)e.Response;
-				UpdateCookies(res);
-				return res.StatusCode;
+				using (HttpWebResponse res = (HttpWebResponse)e.Response)
+				{
+					UpdateCookies(res);
+					return res.StatusCode;
+				}
 			}
 			finally
 			{
@@ -196,9 +198,11 @@ namespace Powerlifter.Network.Http
 				if (e.Response == null)
 					throw e;
 
-				HttpWebResponse res = (HttpWebResponse)e.Response;
-				UpdateCookies(res);
-				return res.StatusCode;
+				using (HttpWebResponse res = (HttpWebResponse)e.Response)
+				{
+					UpdateCookies(res);
+					return res.StatusCode;
+				}
 			}
 			finally
 			{
@@ -297,9 +301,11 @@ namespace Powerlifter.Network.Http
 			{
 				if (e.Response == null)
 					throw e;
-				HttpWebResponse res = (HttpWebResponse)e.Response;
-				UpdateCookies(res);
-				return res.StatusCode;
+				using (HttpWebResponse res = (HttpWebResponse)e.Response)
+				{
+					UpdateCookies(res);
+					return res.StatusCode;
+				}
 			}
 			finally
 			{
@@ -439,9 +445,11 @@ namespace Powerlifter.Network.Http
 			{
 				if (e.Response == null)
 					throw e;
-				HttpWebResponse res = (HttpWebResponse)e.Response;
-				UpdateCookies(res);
-				return res.StatusCode;
+				using (HttpWebResponse res = (HttpWebResponse)e.Response)
+				{
+					UpdateCookies(res);
+					return res.StatusCode;
+				}
 			}
 			finally
 			{
