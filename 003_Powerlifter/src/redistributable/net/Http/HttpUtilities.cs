@@ -105,13 +105,13 @@ namespace Powerlifter.Network.Http
 		public static string UrlDecode(string AText)
 		{
 			if (AText == null) return null;
-			return AText.Replace("%20", " ");
+			return Uri.UnescapeDataString(AText);
 		}
 
 		public static string UrlEncode(string AText)
 		{
 			if (AText == null) return null;
-			return AText.Replace(" ", "%20");
+			return Uri.EscapeDataString(AText);
 		}
 	}
 }
