@@ -100,6 +100,8 @@ namespace Powerlifter.Formulas
 		}
 		public static decimal GetCoefficient(FormulaType formula, decimal bodyWeight, int? age, Sex sex)
 		{
+			if((formula & FormulaType.BaseMask) == FormulaType.None)
+				return GetCoefficient(formula, bodyWeight, age, sex, null, RoundingMode.None, null, DateTime.Today);
 			var _formula = GetFormula(formula);
 			return GetCoefficient(formula, bodyWeight, age, sex, _formula.CoefficientDecimals, _formula.CoefficientRounding, null, DateTime.Today);
 		}
@@ -124,11 +126,15 @@ namespace Powerlifter.Formulas
 		}
 		public static decimal GetPoints(FormulaType formula, string variant, decimal liftedWeight, decimal bodyWeight, int? age, Sex sex)
 		{
+			if((formula & FormulaType.BaseMask) == FormulaType.None)
+				return GetPoints(formula, liftedWeight, bodyWeight, age, sex, null, RoundingMode.None, null, RoundingMode.None, variant, DateTime.Today);
 			var _formula = GetFormula(formula);
 			return GetPoints(formula, liftedWeight, bodyWeight, age, sex, _formula.CoefficientDecimals, _formula.CoefficientRounding, _formula.PointsDecimals, _formula.PointsRounding, variant, DateTime.Today);
 		}
 		public static decimal GetPoints(FormulaType formula, decimal liftedWeight, decimal bodyWeight, int? age, Sex sex)
 		{
+			if((formula & FormulaType.BaseMask) == FormulaType.None)
+				return GetPoints(formula, liftedWeight, bodyWeight, age, sex, null, RoundingMode.None, null, RoundingMode.None, null, DateTime.Today);
 			var _formula = GetFormula(formula);
 			return GetPoints(formula, liftedWeight, bodyWeight, age, sex, _formula.CoefficientDecimals, _formula.CoefficientRounding, _formula.PointsDecimals, _formula.PointsRounding, null, DateTime.Today);
 		}
