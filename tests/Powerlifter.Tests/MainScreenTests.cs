@@ -329,15 +329,19 @@ namespace Powerlifter.Tests
 		}
 
 		[Fact]
-		public void Decision_FailedSend_ShowsErrorInStatus()
+		public void Decision_AfterDrop_ReconnectsBeforeSending_FailedSendShowsErrorInStatus()
 		{
 			Connected("Referee", "Type=Powerlifting;Rules=IPF");
+			m_Server.Drop();
+			AssertUntil(() => Visible("pnlConnection"));
+			m_Host.Tap("btnWhite");
+			Assert.NotNull(Line("SIGNAL W"));
 			m_Server.Drop();
 			AssertUntil(() => Visible("pnlConnection"));
 			m_Server.Stop();
 			int count = Android.OS.Vibrator.VibrationCount;
 			m_Host.Tap("btnWhite");
-			Assert.Equal("ERROR: The signal was not sent.", Text("lblStatus"));
+			AssertUntil(() => Text("lblStatus") == "ERROR: The signal was not sent."); // after the reconnect attempt
 			Assert.Equal(count, Android.OS.Vibrator.VibrationCount);
 		}
 

@@ -985,7 +985,7 @@ namespace PowerSIGNAL
 
         #region Button events
 
-        private void Button_Click(object sender, EventArgs e)
+        private async void Button_Click(object sender, EventArgs e)
         {
             if (!m_Referee.IsActive && !m_Referee.IsReconnectAllowed)
                 return;
@@ -993,7 +993,7 @@ namespace PowerSIGNAL
             try
             {
                 if (!m_Referee.IsActive && m_Referee.IsReconnectAllowed)
-                    DoReconnect();
+                    await DoReconnectAsync();
                 if (m_Referee.Send("SIGNAL " + ((sender as Button).Tag?.ToString() ?? "")))
                 {
                     VibrateByPreferences();
@@ -1056,6 +1056,11 @@ namespace PowerSIGNAL
 
         private async void DoReconnect()
         {
+            await DoReconnectAsync();
+        }
+
+        private async Task DoReconnectAsync()
+        {
             if (!m_ReconnectAllowed || (m_InitCounter > 0))
                 return;
 
@@ -1100,7 +1105,7 @@ namespace PowerSIGNAL
 
         #region Timer Events
 
-        private void Timer_Click(object sender, EventArgs e)
+        private async void Timer_Click(object sender, EventArgs e)
         {
             string[] cmd = (sender as Button)?.Tag?.ToString()?.Split(',');
             if ((cmd == null) || (cmd.Length != 2) || (cmd[0] != "TIMER"))
@@ -1114,7 +1119,7 @@ namespace PowerSIGNAL
             try
             {
                 if (!m_Referee.IsActive && m_Referee.IsReconnectAllowed)
-                    DoReconnect();
+                    await DoReconnectAsync();
 
                 if (String.Compare(cmd[1], "START", true) == 0)
                 {
@@ -1285,7 +1290,7 @@ namespace PowerSIGNAL
 
         #region Pole Dance Events
 
-        private void PoleDance_Click(object sender, EventArgs e)
+        private async void PoleDance_Click(object sender, EventArgs e)
         {
             if (sender == btnPoleDance_Reset)
             {
@@ -1302,7 +1307,7 @@ namespace PowerSIGNAL
                 try
                 {
                     if (!m_Referee.IsActive && m_Referee.IsReconnectAllowed)
-                        DoReconnect();
+                        await DoReconnectAsync();
 
                     StringBuilder sb = new StringBuilder();
                     sb.Append("SIGNAL ,");
