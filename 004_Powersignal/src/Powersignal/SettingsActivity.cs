@@ -16,9 +16,12 @@ namespace PowerSIGNAL
 
             this.SetContentView(Resource.Layout.Settings);
 
-            var trx = this.FragmentManager.BeginTransaction();
-            trx.Add(Resource.Id.settings_root, new SettingsFragment());
-            trx.Commit();
+            if (savedInstanceState == null)
+            {
+                var trx = this.FragmentManager.BeginTransaction();
+                trx.Add(Resource.Id.settings_root, new SettingsFragment());
+                trx.Commit();
+            }
         }
     }
 }
