@@ -106,6 +106,7 @@ namespace PowerSIGNAL
         if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
         {
           this.CreateConfigurationContext(this.Resources.Configuration);
+          this.Resources.UpdateConfiguration(this.Resources.Configuration, this.Resources.DisplayMetrics);
         }
         else
         {
