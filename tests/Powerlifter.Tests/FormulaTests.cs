@@ -125,6 +125,7 @@ namespace Powerlifter.Tests
 			// Foster age 15 = 1.18, bonification +30 points up to 17 years
 			var wilksFb = FormulaType.Wilks | FormulaType.Foster | FormulaType.Bonification;
 			Assert.Equal(548.8932m, Formula.GetPoints(wilksFb, 700m, 93m, 15, Sex.Male, 4, RoundingMode.Math, 4, RoundingMode.Math, null, Today));
+			Assert.Equal(118m, Formula.GetPoints(FormulaType.Foster, 100m, 60m, 15, Sex.Male)); // an age formula alone
 			// Difference takes the age coefficient on the lifted weight: 100 x 1.13 - 90
 			Assert.Equal(23m, Formula.GetPoints(FormulaType.Difference | FormulaType.McCullochRevised, 100m, 90m, 50, Sex.Male, 4, RoundingMode.Math, 2, RoundingMode.Math, null, Today));
 		}

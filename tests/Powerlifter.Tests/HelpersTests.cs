@@ -70,6 +70,7 @@ namespace Powerlifter.Tests
 			Assert.Equal(new DateTime(2000, 1, 1), Dates.Parse(" ", new DateTime(2000, 1, 1)));
 			Assert.Equal(1, Dates.MonthsDuration(new DateTime(2024, 1, 15), new DateTime(2024, 3, 20)));
 			Assert.Equal(3, Dates.MonthsDuration(new DateTime(2024, 1, 15), new DateTime(2024, 3, 20), true));
+			Assert.Equal(1, Dates.MonthsDuration(new DateTime(2024, 1, 5), new DateTime(2024, 1, 20), true));
 			Assert.Equal(2, Dates.GetWeek(new DateTime(2024, 1, 8)));
 			Assert.Equal(new DateTime(2024, 2, 29), Dates.GetLastDayOfMonth(2, 2024));
 			Assert.False(Dates.IsDateValid(2023, 2, 29));
@@ -159,6 +160,7 @@ namespace Powerlifter.Tests
 			DbUtils.SetColumnValue(row, "Total", 700.5m);
 			Assert.Equal(700.5, DbUtils.GetColumnValue<double>(row, "Total"));
 			Assert.False(DbUtils.HasColumn(row, "Club"));
+			Assert.False(DbUtils.HasColumn(table.CreateDataReader(), "Club"));
 			Assert.True(DbUtils.CompareValues(1, 2.5) < 0);
 			Assert.Equal(0, DbUtils.CompareValues(2, 2.0m));
 			Assert.True(DbUtils.CompareValues(null, 1) < 0);
@@ -197,6 +199,7 @@ namespace Powerlifter.Tests
 		{
 			Assert.Equal("Plzen Zlutoucky kun", Strings.RemoveDiacritics("Plzeň Žluťoučký kůň"));
 			Assert.Equal(1234.5m, Numbers.ParseDecimal("1 234,5"));
+			Assert.Equal(2345.00m, "2,345.00 €".ParseMoney());
 			Assert.Equal(7, Numbers.ParseInt("x", 7));
 			Assert.Equal(12, Utils.ChangeType<int>("12"));
 			Assert.Null(Utils.ChangeType<int?>(DBNull.Value));
@@ -205,6 +208,7 @@ namespace Powerlifter.Tests
 			// Czech birth number (divisible by 11, women's month + 50) and company number (weights 8..2, mod 11)
 			Assert.True(Utils.IsPersonalNumberValid("780123/3540"));
 			Assert.True(Utils.IsPersonalNumberValid("8055151236"));
+			Assert.True(Utils.IsPersonalNumberValid("505101123")); // nine digits: born before 1954
 			Assert.False(Utils.IsPersonalNumberValid("7801233541"));
 			Assert.True(Utils.IsCompanyNumberValid("00006947"));
 			Assert.False(Utils.IsCompanyNumberValid("00006948"));
@@ -225,18 +229,21 @@ namespace Powerlifter.Tests
 			Assert.Equal("doc.html", uri.Document);
 			Assert.Equal("/a/b", uri.LocalPath);
 			Assert.Equal("2", uri.QueryCollection["y"]);
+			Assert.Equal("2", new UriEx("http://h/p?x=1&flag&y=2").QueryCollection["y"]);
 			Assert.Equal("http://h:8080/a/b/doc.html?x=1&y=2&z=3", uri.AddQuery("z", 3).AbsoluteUri);
 			Assert.Equal("http://h/a/img/p.png", Urls.MakeAbsoluteUrl("http://h/a/b/doc.html", "../img/p.png"));
 			Assert.Equal("a &lt; b<br />&nbsp; c", HtmlUtils.TextToHtml("a < b\n  c"));
 			Assert.Equal("<b>x</b>", HtmlUtils.TextToHtml("<b>x</b>"));
 			Assert.Equal("&nbsp;", HtmlUtils.HandleEmptyHtml(null));
 			Assert.Equal("it\\'s \\\"x\\\"\\n", JsUtils.HandleText("it's \"x\"\n"));
+			Assert.Equal("C:\\\\x\\\\", JsUtils.HandleText("C:\\x\\"));
 		}
 
 		[Fact]
 		public void FilePaths()
 		{
 			Assert.Equal("a/b/d", Files.CombinePaths('/', "a", "b/c", "../d"));
+			Assert.Equal("../../../x", Files.CombinePaths('/', "../..", "../x"));
 			Assert.Equal("../x/y", Files.MakeRelativePath("/r/a", "/r/x/y", '/', true));
 			Assert.Equal("b", Files.MakeRelativePath("/r/a", "/r/a/b", '/', true));
 			var dir = Path.Combine(Path.GetTempPath(), "pl-files-" + Guid.NewGuid().ToString("N"));
@@ -247,6 +254,9 @@ namespace Powerlifter.Tests
 				File.WriteAllText(file, "x");
 				Assert.Equal(Path.Combine(dir, "results(1).xml"), Files.GetUniqueFileName(file));
 				Assert.Single(Files.SearchFiles(dir, "*.xml;*.csv", false));
+				Directory.CreateDirectory(Path.Combine(dir, "sub"));
+				Files.CopyDirectory(dir, Path.Combine(dir, "copy"), false);
+				Assert.True(File.Exists(Path.Combine(dir, "copy", "results.xml")) && !Directory.Exists(Path.Combine(dir, "copy", "sub")));
 			}
 			finally
 			{

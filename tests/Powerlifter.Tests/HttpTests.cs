@@ -106,6 +106,7 @@ namespace Powerlifter.Tests
 			Assert.Equal("http://h/p?a=1&b=2", HttpUtilities.AddQueryToUrl("http://h/p?a=1", "?b=2"));
 			Assert.Equal("?b=2", HttpUtilities.AddQueryToUrl(null, "b=2"));
 			Assert.Equal("a%20b=c%20d", HttpUtilities.GetUrlEncodedData(new NameValueCollection { { "a b", "c d" }, { "", "x" } }));
+			Assert.Equal("a%26b=c%3Dd", HttpUtilities.GetUrlEncodedData(new NameValueCollection { { "a&b", "c=d" } }));
 			Assert.Equal("a&nbsp;&lt;b&gt;", HttpUtilities.HtmlEncode("a <b>"));
 		}
 	}
