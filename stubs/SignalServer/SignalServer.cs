@@ -371,7 +371,7 @@ namespace SignalStub
 					Log("[udp " + from + "] " + text);
 					if (text == "PING")
 					{
-						// Windows.cs Ping(): reply.Split(';')[0] is the machine name.
+						// MainActivity.cs Ping(): reply.Split(';')[0] is the machine name.
 						var reply = Encoding.UTF8.GetBytes(m_Options.MachineName + ";" + Port);
 						m_Udp.Send(reply, reply.Length, from);
 					}
