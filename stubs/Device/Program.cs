@@ -18,7 +18,7 @@ namespace Device
 
 		static int Main(string[] args)
 		{
-			string app = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "004_Powersignal", "bin", "Debug", "net48", "PowerSIGNAL.dll");
+			string app = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "PowerSIGNAL", "bin", "Debug", "net48", "PowerSIGNAL.dll");
 			try
 			{
 				for (int i = 0; i < args.Length; i++)
