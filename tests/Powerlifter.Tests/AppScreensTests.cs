@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Powerlifter.Tests
 {
-	/// <summary>The app's start, menu, language, Settings, About and Buy screens on the device stand-in (issues 4 and 7).</summary>
+	/// <summary>The app's start, menu, language, Settings, About and Buy screens on the device stand-in.</summary>
 	[Collection("Device")]
 	public sealed class AppScreensTests : IDisposable
 	{

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Powerlifter.Tests
 {
-	/// <summary>The licences manager (issue 7, job 14). It keeps its files in the device's data folder: Device collection.</summary>
+	/// <summary>The licences manager. It keeps its files in the device's data folder: Device collection.</summary>
 	[Collection("Device")]
 	public sealed class LicensesManagerTests : IDisposable
 	{
