@@ -507,9 +507,9 @@ namespace Powerlifter
 				value = Round(value, precision, RoundingMode.Up);
 			}
 
-			var neative = value < 0;
+			var negative = value < 0;
 
-			if (neative)
+			if (negative)
 			{
 				value = Math.Abs(value);
 			}
@@ -650,7 +650,7 @@ namespace Powerlifter
 				sb.Append(" ").Append(unit.FormatUnit());
 			}
 
-			if (neative && c.NegativeSign.IsEmpty() == false)
+			if (negative && c.NegativeSign.IsEmpty() == false)
 			{
 				sb.Insert(0, c.NegativeSign);
 			}

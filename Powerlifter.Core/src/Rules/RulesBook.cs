@@ -362,20 +362,20 @@ namespace Powerlifter.Rules
                     if (!handledChanges.Contains(rulesChange) && date != null)
                     {
 
-                        var urch = false;
+                        var extended = false;
                         foreach (var currentBaseChange in rulesBase.m_Changes)
                         {
 
                             if (currentBaseChange.IsValid(date.Value))
                             {
                                 Extend(rulesChange.m_Node, currentBaseChange.m_Node);
-                                urch = true;
+                                extended = true;
                                 break;
                             }
 
                         }
 
-                        if (!urch)
+                        if (!extended)
                         {
                             Extend(rulesChange.m_Node, rulesBase.m_Current);
                         }
@@ -405,13 +405,13 @@ namespace Powerlifter.Rules
 
                 var nodeName = nodes[0];
                 
-                var ly = nChanges.SelectSingleNode(nodeName);
-                var lt = nLast.SelectSingleNode(nodeName);
+                var changes = nChanges.SelectSingleNode(nodeName);
+                var last = nLast.SelectSingleNode(nodeName);
 
-                var forceOverwrite = string.Compare(((XmlElement)ly).GetAttribute("overwrite"), "Merge", true) == 0;
-                if (((XmlElement)ly).HasAttribute("overwrite")) ((XmlElement)ly).RemoveAttribute("overwrite");
+                var forceOverwrite = string.Compare(((XmlElement)changes).GetAttribute("overwrite"), "Merge", true) == 0;
+                if (((XmlElement)changes).HasAttribute("overwrite")) ((XmlElement)changes).RemoveAttribute("overwrite");
 
-                foreach (XmlNode i in lt.ChildNodes)
+                foreach (XmlNode i in last.ChildNodes)
                 {
 
                     if (i.NodeType != XmlNodeType.Element) continue;
@@ -424,11 +424,11 @@ namespace Powerlifter.Rules
                         nodeName2 += "[@country='" + country + "']";
                     }
 
-                    var d = !forceOverwrite ? ly.SelectSingleNode(nodeName2) : null;
+                    var d = !forceOverwrite ? changes.SelectSingleNode(nodeName2) : null;
                     if (d == null)
                     {
-                        d = ly.OwnerDocument.ImportNode(i, true);
-                        ly.AppendChild(d);
+                        d = changes.OwnerDocument.ImportNode(i, true);
+                        changes.AppendChild(d);
                     }
                     else
                     {
