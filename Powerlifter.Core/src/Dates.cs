@@ -190,7 +190,7 @@ namespace Powerlifter
         /// <remarks>Partial days are not counted, so January 1st 11am - January 2nd 2am is counted as 0 days.</remarks>
         public static Int64 DaysDuration(DateTime AStart, DateTime AEnd)
         {
-            return (AEnd.Ticks - AStart.Ticks) / 864000000000L;
+            return (AEnd.Ticks - AStart.Ticks) / TimeSpan.TicksPerDay;
         }
 
         /// <summary>
