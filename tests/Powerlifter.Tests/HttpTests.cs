@@ -42,6 +42,11 @@ namespace Powerlifter.Tests
 				HttpListenerContext ctx;
 				try { ctx = m_Listener.GetContext(); }
 				catch (Exception) { return; }
+				if (ctx.Request.Url.AbsolutePath == "/forward")
+				{
+					new Thread(() => Forward(ctx)).Start();
+					continue;
+				}
 				string body;
 				using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.ASCII))
 					body = reader.ReadToEnd();
@@ -50,6 +55,16 @@ namespace Powerlifter.Tests
 				ctx.Response.StatusCode = ctx.Request.Url.AbsolutePath == "/missing" ? 404 : 200;
 				var data = Encoding.UTF8.GetBytes(answer);
 				ctx.Response.OutputStream.Write(data, 0, data.Length);
+				ctx.Response.Close();
+			}
+		}
+
+		void Forward(HttpListenerContext ctx)
+		{
+			using (var ms = new MemoryStream())
+			{
+				ctx.Response.StatusCode = (int)NewClient().Forward(m_Url + "echo", ctx.Request, ms);
+				ms.WriteTo(ctx.Response.OutputStream);
 				ctx.Response.Close();
 			}
 		}
@@ -82,6 +97,10 @@ namespace Powerlifter.Tests
 			var status = NewClient().Post(m_Url + "submit", data, out byte[] output);
 			Assert.Equal(HttpStatusCode.OK, status);
 			Assert.Equal("POST /submit||" + HttpUserAgent.IE6 + "|application/x-www-form-urlencoded|name=Jan%20Novak&total=700", Encoding.UTF8.GetString(output));
+			// the server passes the request it received on, body included
+			status = NewClient().Post(m_Url + "forward", data, out output);
+			Assert.Equal(HttpStatusCode.OK, status);
+			Assert.Equal("POST /echo||" + HttpUserAgent.IE6 + "|application/x-www-form-urlencoded|name=Jan%20Novak&total=700", Encoding.UTF8.GetString(output));
 		}
 
 		[Fact]

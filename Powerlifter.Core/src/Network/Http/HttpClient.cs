@@ -387,19 +387,19 @@ namespace Powerlifter.Network.Http
 			return Post(AUrl, null, AData, "application/x-www-form-urlencoded", out AOutput);
 		}
 
-		public virtual HttpStatusCode Forward(string AUrl, HttpWebRequest AOriginal, Stream AOutput)
+		public virtual HttpStatusCode Forward(string AUrl, HttpListenerRequest AOriginal, Stream AOutput)
 		{
 			// forwards the request using 
 			// all defaults (certificates, cookies, etc)
 			HttpWebRequest req = Create(AUrl);
-			req.Method = AOriginal.Method;
+			req.Method = AOriginal.HttpMethod;
 			req.ContentType = AOriginal.ContentType;
 
 			if (req.Method.ToUpper() == "POST")
 			{
-				req.ContentLength = AOriginal.ContentLength;
+				req.ContentLength = AOriginal.ContentLength64;
 
-				using (Stream src = AOriginal.GetRequestStream())
+				using (Stream src = AOriginal.InputStream)
 				{
 					using (Stream dest = req.GetRequestStream())
 					{
