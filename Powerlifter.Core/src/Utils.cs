@@ -1154,6 +1154,8 @@ namespace Powerlifter
 					}
 				}
 
+				if (color.Length == 3 || color.Length == 4)
+					color = Regex.Replace(color, ".", "$0$0"); // short form: F80 is FF8800
 				if (color.Length > 5)
 				{
 					int r = Convert.ToInt32(color.Substring(0, 2), 16);
@@ -1164,7 +1166,7 @@ namespace Powerlifter
 				}
 				else
 				{
-					return Color.FromArgb(Convert.ToInt32(color, 16));
+					return Color.FromArgb(255, Color.FromArgb(Convert.ToInt32(color, 16)));
 				}
 			}
 		}

@@ -205,6 +205,7 @@ namespace Powerlifter.Tests
 			Assert.Null(Utils.ChangeType<int?>(DBNull.Value));
 			Assert.Equal(Sex.Female, Utils.ParseEnum("female", Sex.Undefined));
 			Assert.Equal(System.Drawing.Color.FromArgb(255, 0, 0).ToArgb(), Utils.ParseColor("#FF0000").ToArgb());
+			Assert.Equal(System.Drawing.Color.FromArgb(255, 136, 0).ToArgb(), Utils.ParseColor("#F80").ToArgb());
 			// Czech birth number (divisible by 11, women's month + 50) and company number (weights 8..2, mod 11)
 			Assert.True(Utils.IsPersonalNumberValid("780123/3540"));
 			Assert.True(Utils.IsPersonalNumberValid("8055151236"));
